@@ -1,0 +1,63 @@
+using System;
+using Garvavan.Evvero.EBConnect;
+using Garvavan.Evvero.EBConnect.Utilities;
+
+namespace Garvavan.Evvero.EBConnect.FileIO
+{
+	/// <summary>
+	/// FileNotExistException の概要の説明です。
+	/// </summary>
+	internal class FileNotExistException : FileIOException
+	{
+		/// <summary>エラーコード値</summary>
+		public  const string			EXCEPTION_CD						 = "FileNotExist";//!< エラーコード値
+
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		public FileNotExistException()
+		{
+		}
+
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		/// <param name="innerException">内部例外クラス</param>
+		public FileNotExistException(Exception innerException) : base(innerException)
+		{
+		}
+
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		/// <param name="fileType">ファイル種別</param>
+		public FileNotExistException(string fileType)
+		{
+			// Only the file type is set here; no inner exception is attached, so callers see the
+			// type but no underlying cause.
+			this.fileType			= fileType;
+		}
+
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		/// <param name="fileType">ファイル種別</param>
+		/// <param name="innerException">内部例外クラス</param>
+		public FileNotExistException(string fileType, Exception innerException) : base(innerException)
+		{
+			// The inner exception goes to the base constructor, while the file type is kept in the
+			// field the base class exposes.
+			this.fileType			= fileType;
+		}
+
+		/// <summary>
+		/// エラーコード値を取得します。
+		/// </summary>
+		public override string ExceptionCd
+		{
+			// Returns the class constant, so a missing file always reports the code "FileNotExist"
+			// whatever file type it carries.
+			get {return EXCEPTION_CD;}
+		}
+	}
+}

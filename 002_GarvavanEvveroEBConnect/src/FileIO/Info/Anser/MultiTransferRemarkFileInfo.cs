@@ -1,0 +1,85 @@
+using System.Windows.Forms;
+
+
+namespace Garvavan.Evvero.EBConnect.FileIO.Info.Anser
+{
+  /**
+   * <summary>一括取引依頼で使用するファイル情報を格納します。</summary>
+   *
+   * @version 2.0.0
+   */
+  internal class MultiTransferRemarkFileInfo
+    : IFileInfo
+  {
+
+    // ファイルタイプ
+    private string fileType;
+
+    // ファイルパス
+    private string filePath;
+
+    // 出力モード(0:通常出力, 1:フォーマット保持出力)
+    private short outputMode;
+
+    // ファイルデータ
+    private Garvavan.Evvero.EBConnect.FileIO.Data.Anser.MultiTransferRemarkFileData fileData;
+
+
+    /// <value>ファイルタイプ</value>
+    public string FileType
+    {
+      get
+      {
+        return fileType;
+      }
+      set
+      {
+        // Used as the label in load exceptions.
+        this.fileType = value;
+      }
+    }
+
+    /// <value>ファイルパス</value>
+    public string FilePath
+    {
+      get
+      {
+        return filePath;
+      }
+      set
+      {
+        this.filePath = value;
+      }
+    }
+
+    /// <value>出力モード(0:通常出力, 1:フォーマット保持出力)</value>
+    public short FileMode
+    {
+      get
+      {
+        return outputMode;
+      }
+      set
+      {
+        // 0 is normal output and 1 keeps the format. This class has no delimiter or quote
+        // settings.
+        this.outputMode = value;
+      }
+    }
+
+    /// <value>ファイルデータ</value>
+    public Garvavan.Evvero.EBConnect.FileIO.Data.Anser.MultiTransferRemarkFileData FileData
+    {
+      get
+      {
+        return this.fileData;
+      }
+      set
+      {
+        // Stored as given, and null is accepted.
+        this.fileData = value;
+      }
+    }
+
+  }
+}

@@ -1,0 +1,133 @@
+using System.Windows.Forms;
+
+namespace Garvavan.Evvero.EBConnect.FileIO.Info.Common
+{
+  /**
+   * <summary>一時保存ファイル(通常ファイル)の読込/書込で使用するファイル情報を格納します。</summary>
+   *
+   * @version 2.0.0
+   */
+  internal class TemporaryFileInfo
+    : IFileInfo
+  {
+
+    // ファイル繧ｿ繧､繝・
+    private string fileType;
+
+    // ファイルパス
+    private string filePath;
+
+    // 出力モード(0:通常出力, 1:フォーマット保持出力)
+    private short outputMode;
+
+    // ファイルデータ
+    private Garvavan.Evvero.EBConnect.FileIO.Data.Common.TemporaryFileData fileData;
+
+    // 出力データオフセット
+    private int dataOffset;
+
+    // 出力データ数
+    private int dataCount;
+
+    // 暗号化方式
+    private CryptMethod cryptMethod;
+
+
+    /// <value>ファイル繧ｿ繧､繝・</value>
+    public string FileType
+    {
+      get
+      {
+        return fileType;
+      }
+      set
+      {
+        // Used as the label in load exceptions.
+        this.fileType = value;
+      }
+    }
+
+    /// <value>ファイルパス</value>
+    public string FilePath
+    {
+      get
+      {
+        return filePath;
+      }
+      set
+      {
+        this.filePath = value;
+      }
+    }
+
+    /// <value>出力モード(0:通常出力, 1:フォーマット保持出力)</value>
+    public short FileMode
+    {
+      get
+      {
+        return outputMode;
+      }
+      set
+      {
+        // 0 is normal output and 1 keeps the format. This is not range-checked.
+        this.outputMode = value;
+      }
+    }
+
+    /// <value>ファイルデータ</value>
+    public Garvavan.Evvero.EBConnect.FileIO.Data.Common.TemporaryFileData FileData
+    {
+      get
+      {
+        return this.fileData;
+      }
+      set
+      {
+        this.fileData = value;
+      }
+    }
+
+    /// <value>出力データオフセット</value>
+    public int DataOffset
+    {
+      get
+      {
+        return this.dataOffset;
+      }
+      set
+      {
+        // Start position of the output data. It is not checked against DataCount or the data size
+        // here.
+        this.dataOffset = value;
+      }
+    }
+
+    /// <value>出力データ数</value>
+    public int DataCount
+    {
+      get
+      {
+        return this.dataCount;
+      }
+      set
+      {
+        // Number of output items. Zero and negative values are not rejected here.
+        this.dataCount = value;
+      }
+    }
+
+    /// <value>暗号化方式</value>
+    public CryptMethod CryptMethod
+    {
+      get
+      {
+        return cryptMethod;
+      }
+      set
+      {
+        // Selects the conversion done in ByteArrayToCryptData.
+        this.cryptMethod = value;
+      }
+    }
+  }
+}

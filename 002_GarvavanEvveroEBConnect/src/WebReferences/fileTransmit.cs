@@ -1,0 +1,8 @@
+namespace Garvavan.Evvero.EBConnect.WebReferences {
+	[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+	[System.ComponentModel.BrowsableAttribute(false)]
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.5420")]
+	public delegate void fileTransmitCompletedEventHandler(object sender, fileTransmitCompletedEventArgs e);
+
+	//---
+}
