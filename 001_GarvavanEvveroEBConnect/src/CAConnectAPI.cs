@@ -16,6 +16,8 @@ namespace Garvavan.Evvero.EBConnect
         #region 定数
         /// <summary>  アクティベーション名 </summary>
         private const string ACTIVATION_NAME					= "GARVAVAN_EVVERO_CACONNECT";
+        /// <summary>  ブリッジ動作の合言葉（EBConnectAPIが渡す） </summary>
+        internal const string BRIDGE_SPELL					= "qZfd0Wg5HHRl7CbAG8gH6iRRI0gDFuiG";
         #endregion
 
         #region 変数
@@ -125,7 +127,7 @@ namespace Garvavan.Evvero.EBConnect
                 //
                 // 合言葉判定
                 //
-                if (!String.Equals(spell, "qZfd0Wg5HHRl7CbAG8gH6iRRI0gDFuiG"))
+                if (!String.Equals(spell, BRIDGE_SPELL))
                 {
                     // On a mismatch this falls back to normal start and the bridge tables are
                     // ignored; on a match isNormalInit stays false, which is its default.

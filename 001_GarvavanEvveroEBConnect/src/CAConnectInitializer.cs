@@ -110,7 +110,11 @@ namespace Garvavan.Evvero.EBConnect
                 MappingService.Initialize();
 
                 // ロギングサービスを初期化
-                LoggingService.Initialize(FileEnvironments.DirLog + LOG_DIRECTORY_NAME);
+                // (ブリッジ動作時はEBConnectAPIが初期化したログ出力先とマネージャをそのまま使う)
+                if (this.isNormalInit)
+                {
+                    LoggingService.Initialize(FileEnvironments.DirLog + LOG_DIRECTORY_NAME);
+                }
                 // 初期化が完了した以降は
                 // エラー時にログ出力を行う
                 isLoggingServiceInitialized = true;
@@ -177,9 +181,12 @@ namespace Garvavan.Evvero.EBConnect
                 CertEnrollmentManager.Initialize(envFileData);
                 // The enrollment manager is initialized first; it chooses the enroller by OS
                 // version and reads CA_RETRY.
-                ClientCertManager.Initialize();
-                UriManager.Initialize(envFileData);
-                ProxyInfoManager.Initialize();
+                if (this.isNormalInit)
+                {
+                    ClientCertManager.Initialize();
+                    UriManager.Initialize(envFileData);
+                    ProxyInfoManager.Initialize();
+                }
                 
                 //
                 // SSL/TLS通信でのプロトコルバージョンの設定

@@ -1040,7 +1040,7 @@ namespace Garvavan.Evvero.EBConnect
                 // backEndHashtable is filled with accessors for properties.External before it is
                 // handed to the CAConnectAPI constructor.
                 SharedPropertiesBridge.SetExPropsAccessors(this.properties.External, backEndHashtable);
-                this.caConnect = new CAConnectAPI("<CACONNECT_KEY>", backEndHashtable, innerHashtable);
+                this.caConnect = new CAConnectAPI(CAConnectAPI.BRIDGE_SPELL, backEndHashtable, innerHashtable);
                 // The same innerHashtable instance goes to both caConnect and sharedPropsBridge,
                 // so both work on one shared table.
                 this.sharedPropsBridge = new SharedPropertiesBridge(this.properties.External, innerHashtable);

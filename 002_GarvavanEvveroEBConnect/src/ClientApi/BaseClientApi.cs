@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 
 using Garvavan.Evvero.EBConnect.Services;
-using Garvavan.Evvero.EBConnect.Properties;
 using Garvavan.Evvero.EBConnect.Common;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
 using Garvavan.Evvero.EBConnect.Business.Net;

@@ -2,22 +2,15 @@ using System;
 
 using Garvavan.Evvero.EBConnect.Common;
 using Garvavan.Evvero.EBConnect.FileIO;
-using Garvavan.Evvero.EBConnect.FileIO.Data.Send;
-using Garvavan.Evvero.EBConnect.FileIO.Data.Remittance;
-using Garvavan.Evvero.EBConnect.FileIO.Info.Send;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Anser;
-using Garvavan.Evvero.EBConnect.FileIO.Info.Remittance;
 using Garvavan.Evvero.EBConnect.IOManagement;
 using Garvavan.Evvero.EBConnect.Business.Control;
-using Garvavan.Evvero.EBConnect.Business.Control.MultiPayment;
 using Garvavan.Evvero.EBConnect.Business.Control.Common;
 using Garvavan.Evvero.EBConnect.ClientApi;
 using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
-using Garvavan.Evvero.EBConnect.ClientApi.Validation.Common;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
-using Garvavan.Evvero.EBConnect.Properties;
 using Garvavan.Evvero.EBConnect.Services;
 
 namespace Garvavan.Evvero.EBConnect.ClientApi

@@ -7,7 +7,6 @@ using Garvavan.Evvero.EBConnect.FileIO.Info.Anser;
 using Garvavan.Evvero.EBConnect.IOManagement;
 using Garvavan.Evvero.EBConnect.ClientApi;
 using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
-using Garvavan.Evvero.EBConnect.ClientApi.Validation.Common;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
@@ -86,7 +85,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				}
 
 				// 処理実行権限チェック
-				if (methodPermission.EntryPermission() != MethodPermissionResults.Successful)
+				if (methodPermission.EntryPermission() != MethodPermissionResults.Accept)
 				{
 					// 権限獲得失敗(多重起動エラー)
 					SetResult(properties, "14000002", null);

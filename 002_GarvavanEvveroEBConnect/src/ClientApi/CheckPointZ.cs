@@ -5,15 +5,12 @@ using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Anser;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Zengin;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Zengin;
-using Garvavan.Evvero.EBConnect.FileIO.LayoutIO.Anser;
 using Garvavan.Evvero.EBConnect.IOManagement;
 using Garvavan.Evvero.EBConnect.ClientApi;
 using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
-using Garvavan.Evvero.EBConnect.ClientApi.Validation.Common;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
-using Garvavan.Evvero.EBConnect.Properties;
 using Garvavan.Evvero.EBConnect.Services;
 
 namespace Garvavan.Evvero.EBConnect.ClientApi

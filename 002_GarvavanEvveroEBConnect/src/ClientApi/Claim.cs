@@ -3,6 +3,7 @@ using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.Common;
+using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Data;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Anser;
 using Garvavan.Evvero.EBConnect.FileIO.Info;
@@ -66,10 +67,10 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 }
 
                 //マルチスレッド対策(他メソッドの実行中チェック)
-                if (ProcessResults.NormalEnd != methodPermission.EntryPermission()) {
+                if (MethodPermissionResults.Accept != methodPermission.EntryPermission()) {
                     // Another API method is running; nothing has been changed yet, so the call
                     // returns with the busy error and leaves the online state as it was.
-                    SetResult(properties, Message.Errors14000002, null);
+                    SetResult(properties, "14000002", null);
                     return null;
                 }
 
@@ -88,7 +89,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 //実行前処理
                 //------------------------------
                 //前処理
-                onlineInfo.Next = OnlineFlags.Online1;
+                onlineInfo.Next = Properties.ONLINE_1;
 
                 //入力項目の初期化
                 properties.External.ResultMessage = null;
@@ -117,7 +118,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 // A held resend-recovery or cancel-all file cannot be handed over here: the
                 // temporary area is deleted first, so the held data is discarded and business
                 // error 14600003 is returned instead of output.
-                if (FileTypes._01021003.Equals(wkFileType) || FileTypes._01021004.Equals(wkFileType)) {
+                if (FileIOConstants.F_TYPE_FUND_TRANSFER.Equals(wkFileType) || FileIOConstants.F_TYPE_MULTI_TRANSFER.Equals(wkFileType)) {
                     //一時領域を削除する
                     TemporaryManager.DeleteFile();
                     //一度受け取って保持中の再送回収・取消(全て)ファイルが存在する場合、業務エラーを返す
@@ -130,10 +131,10 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 switch (wkFileType) {
                     // These four file types are written out in the form they were received, so no
                     // delimiter, quoting or item layout from the properties is applied.
-                    case FileTypes._01030004:
-                    case FileTypes._01030007:
-                    case FileTypes._01020005:
-                    case FileTypes._01020010:
+                    case FileIOConstants.F_TYPE_DATAFILE_Z:
+                    case FileIOConstants.F_TYPE_DATAFILE_Z_XML:
+                    case FileIOConstants.F_TYPE_CONFIRMATION_INF_INFO:
+                    case FileIOConstants.F_TYPE_CONFIRMATION_REMARK:
                         //変換を行わない
                         break;
                     default:
@@ -150,7 +151,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
 
                 //ファイルに出力する
                 ExternalIOManager.SaveToFile(new TemporaryFileInfo {
-                    FileType = FileTypes._02010006,
+                    FileType = FileIOConstants.F_TYPE_TEMPORARY,
                     FilePath = wkParameters[PARAM_IDX_FILEPATH]
                 });
 
@@ -177,22 +178,22 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
             // ファイル情報の作成
             IFileInfo fileInfo = null;
             switch (fileType) {
-                case FileTypes._01020001:
+                case FileIOConstants.F_TYPE_BALANCE_INQUIRY_RESULT:
                     fileInfo = new BalanceFileInfo {
                         FileData = (BalanceFileData)fileData
                     };
                     break;
-                case FileTypes._01020002:
+                case FileIOConstants.F_TYPE_BANKDEAL_RESULT:
                     fileInfo = new DetailsFileInfo {
                         FileData = (DetailsFileData)fileData
                     };
                     break;
-                case FileTypes._01020003:
+                case FileIOConstants.F_TYPE_FUNDTRANSFER:
                     fileInfo = new FundTransferFileInfo {
                         FileData = (FundTransferFileData)fileData
                     };
                     break;
-                case FileTypes._01020004:
+                case FileIOConstants.F_TYPE_CONFIRMATION_RESULT:
                     fileInfo = new MultiTransferConfirmFileInfo {
                         FileData = (MultiTransferConfirmFileData)fileData
                     };

@@ -6,6 +6,7 @@ using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.Common;
+using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Anser;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Common;
 using Garvavan.Evvero.EBConnect.IOManagement;
@@ -79,8 +80,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 }
 
                 //マルチスレッド対策(他メソッドの実行中チェック)
-                if (ProcessResults.NormalEnd != methodPermission.EntryPermission()) {
-                    SetResult(properties, Message.Errors14000002, null);
+                if (MethodPermissionResults.Accept != methodPermission.EntryPermission()) {
+                    SetResult(properties, "14000002", null);
                     return null;
                 }
 
@@ -97,10 +98,10 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 //実行前処理
                 //------------------------------
                 //前処理
-                onlineInfo.Next = OnlineFlags.Online1;
+                onlineInfo.Next = Properties.ONLINE_1;
 
                 //処理中のオンライン状態値
-                properties.External.Online = OnlineFlags.Online2;
+                properties.External.Online = Properties.ONLINE_2;
 
                 //入力項目の初期化
                 properties.External.ResultCd = "00000000";
@@ -204,7 +205,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
                 if (isReservation) {
                     // 外部ファイル出力
                     ExternalIOManager.SaveToFile(new TemporaryFileInfo {
-                        FileType = FileTypes._02010006,
+                        FileType = FileIOConstants.F_TYPE_TEMPORARY,
                         FilePath = parameters[0]
                     });
                     // The flag is cleared once the file is written, so a later exception handler
@@ -248,7 +249,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
             // Waiting for another answer keeps the session id and business context so the next
             // Confirm can resume the same transaction.
             if (isWaitingConfirm) {
-                onlineInfo.Next = OnlineFlags.Online3;
+                onlineInfo.Next = Properties.ONLINE_3;
             } else {
                 //実行制御情報のクリア
                 properties.Internal.CancelFlag = false;
@@ -314,7 +315,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi {
 
                     // Online9 is the only state Claim accepts, so held data can then be collected
                     // by a Claim call.
-                    onlineInfo.Next = OnlineFlags.Online9;
+                    onlineInfo.Next = Properties.ONLINE_9;
                 }
 
             } catch (Exception ex) {

@@ -67,7 +67,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                 }
 
                 // ★メソッド実行権限がない場合
-                if (this.methodPermission.EntryPermission() != MethodPermission.EntryPermissionCd.ENTRY)
+                if (this.methodPermission.EntryPermission() != MethodPermissionResults.Accept)
                 {
                     this.SetResult(properties, "14000002", null);   // メソッド非入力中
                     return null;

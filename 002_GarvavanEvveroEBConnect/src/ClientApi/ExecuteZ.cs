@@ -13,7 +13,6 @@ using Garvavan.Evvero.EBConnect.FileIO.Info.Zengin;
 using Garvavan.Evvero.EBConnect.IOManagement;
 using Garvavan.Evvero.EBConnect.Services;
 using Garvavan.Evvero.EBConnect.Utilities;
-using Garvavan.Evvero.EBConnect.Utilities.Actual;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -161,7 +160,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                             return execOption;
                         }
 
-                        if (methodPermission.EntryPermission() != MethodPermissionResults.Permit)
+                        if (methodPermission.EntryPermission() != MethodPermissionResults.Accept)
                         {
                             SetResult(tcb, "14000002", null);
                             return execOption;

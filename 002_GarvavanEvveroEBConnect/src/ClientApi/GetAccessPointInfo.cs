@@ -1,3 +1,4 @@
+using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.Common;
@@ -73,7 +74,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                     return null;
                 }
 
-                if (this.methodPermission.EntryPermission() != MethodPermissionResults.Permit)
+                if (this.methodPermission.EntryPermission() != MethodPermissionResults.Accept)
                 {
                     this.SetResult(this.properties, "14000002", null);
                     return null;

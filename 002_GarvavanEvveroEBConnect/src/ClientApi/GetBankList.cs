@@ -1,6 +1,5 @@
 using Garvavan.Evvero.EBConnect.Business.Control;
 using Garvavan.Evvero.EBConnect.Business.Control.Download;
-using Garvavan.Evvero.EBConnect.Business.Control.ProcedureExecuting;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
 using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
@@ -10,7 +9,6 @@ using Garvavan.Evvero.EBConnect.FileIO.Data;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Common;
 using Garvavan.Evvero.EBConnect.IOManagement;
-using Garvavan.Evvero.EBConnect.IOManagement.Database.Data;
 using Garvavan.Evvero.EBConnect.Utilities;
 using System;
 
@@ -73,16 +71,16 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				if (!this.propChecker.IsClientVersionNotNull(
 						this.properties.External.ClientVersion,
 						out messageId)) {
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return null;
 				}
 
 				// 実行可否の確認(拒否なら終了)
 				if (!(this.methodPermission.EntryPermission()
-						== MethodPermission.PermissionResult.Enabled)) {
+						== MethodPermissionResults.Accept)) {
 					// Entry is refused while another transaction is not idle. No property has been
 					// changed at this point.
-					this.SetResult(this.properties, "14000002");
+					this.SetResult(this.properties, "14000002", null);
 					return null;
 				}
 
@@ -97,7 +95,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						OnlineFlags.Online1 | OnlineFlags.Online8,
 						out strParam);
 				if (!res) {
-					this.SetResult(this.properties, strParam);
+					this.SetResult(this.properties, strParam, null);
 					return null;
 				}
 
@@ -106,12 +104,12 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				this.properties.External.Online = (int)OnlineFlags.Online2;
 
 				// 準備処理実行前にHTCプロパティを初期化
-				this.properties.External.ResultCd = ExternalResultCodes.NormalEnd;
+				this.properties.External.ResultCd = "00000000";
 				this.properties.External.ResultMessage = null;
 				this.properties.External.ReceivedRecord = 0;
 				this.properties.External.EndingMessage = null;
 				this.properties.External.EndingReasonCd = "   ";
-				this.properties.External.FileDLStatus = (int)ExternalFlags.FileDLStatus.NotTargetFile;
+				this.properties.External.FileDLStatus = 0;
 				this.properties.External.Guidance1 = null;
 				this.properties.External.Guidance2 = null;
 				this.properties.External.AccountChange = null;
@@ -149,7 +147,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				// The full property and parameter checks run here, after Online has already been
 				// set to Online2.
 				if (!this.propChecker.Check(properties, out messageId)) {
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return;
 				}
 
@@ -169,7 +167,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 					this.DoCancelBiz(this.properties,
 							this.properties.Internal.SessionId,
 							"1",
-							BusinessUtilities.TacitUserCancel);
+							Business.BusinessConstants.ST_TACIT_USER_CANCEL);
 
 					// DB上の彼我の処理対象コンテキストをクリア
 					this.properties.Internal.CenterBusinessContext.Clear();
@@ -183,9 +181,9 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				if (strLastCheckDate.Date != DateTime.Today) {
 					// 電文送受信要求
 					DownloadBizRequest bizRequest = new DownloadBizRequest(this.properties);
-					DownloadBizResult bizResult = (DownloadBizResult)BusinessController.Exec(ExternalIOConstants.BizIdDL02, bizRequest);
+					DownloadBizResult bizResult = (DownloadBizResult)BusinessController.Exec("DL02", bizRequest);
 					// セッション情報更新処理メソッド(取引中止入出力業務用)
-					if (BusinessUtilities.DownloadNotRequired.Equals(bizResult.StatusCd)) {
+					if (Business.BusinessConstants.ST_DOWNLOAD_NOT_REQUIRED.Equals(bizResult.StatusCd)) {
 						// When the center reports that no download is needed, the session is
 						// closed here. The result code below still decides whether to go on.
 						this.DoCancelBiz(properties,
@@ -194,7 +192,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 								bizResult.StatusCd);
 					}
 					// 戻り値の判定
-					if (!ExternalResultCodes.NormalEnd.Equals(bizResult.ResultCd)) {
+					if (!"00000000".Equals(bizResult.ResultCd)) {
 						this.SetResult(properties, bizResult.ResultCd, bizResult.ResultMsg);
 						return;
 					}
@@ -218,7 +216,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				ExternalIOManager.SaveToFile(fileInfo);
 
 				// 結果
-				this.SetResult(properties, ExternalResultCodes.NormalEnd);
+				this.SetResult(properties, "00000000", null);
 			}
 			catch (BaseApplicationException be) {
 				// An application error cancels the session named in the exception before the

@@ -68,15 +68,15 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						this.properties.External.ClientVersion,
 						out messageId))
 				{
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return null;
 				}
 
 				// 実行可否の確認(拒否なら終了)
 				if (!(this.methodPermission.EntryPermission()
-						== MethodPermission.PermissionResult.Enabled))
+						== MethodPermissionResults.Accept))
 				{
-					this.SetResult(this.properties, "14000002");
+					this.SetResult(this.properties, "14000002", null);
 					return null;
 				}
 
@@ -92,7 +92,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						out strParam);
 				if (!res)
 				{
-					this.SetResult(this.properties, strParam);
+					this.SetResult(this.properties, strParam, null);
 					return null;
 				}
 
@@ -133,7 +133,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				if (LIST_NOTHING == data.Record.Length){
 					// A record array with exactly one entry counts as no data. In that case
 					// 15500001 is returned and no file is written.
-					this.SetResult(properties, "15500001");
+					this.SetResult(properties, "15500001", null);
 					return null;
 				}
 
@@ -153,7 +153,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				ExternalIOManager.SaveToFile(fileInfo);
 
 				// 結果
-				this.SetResult(properties, ExternalResultCodes.NormalEnd);
+				this.SetResult(properties, "00000000", null);
 			}
 			catch (Exception e)
 			{

@@ -1,6 +1,5 @@
 using Garvavan.Evvero.EBConnect.Business.Control;
 using Garvavan.Evvero.EBConnect.Business.Control.Download;
-using Garvavan.Evvero.EBConnect.Business.Control.ProcedureExecuting;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
 using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
@@ -10,7 +9,6 @@ using Garvavan.Evvero.EBConnect.FileIO.Data;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Anser;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Anser;
 using Garvavan.Evvero.EBConnect.IOManagement;
-using Garvavan.Evvero.EBConnect.IOManagement.Database.Data;
 using Garvavan.Evvero.EBConnect.Utilities;
 using System;
 
@@ -71,14 +69,14 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				if (!this.propChecker.IsClientVersionNotNull(
 						this.properties.External.ClientVersion,
 						out messageId)) {
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return null;
 				}
 
 				// 実行可否の確認(拒否なら終了)
 				if (!(this.methodPermission.EntryPermission()
-						== MethodPermission.PermissionResult.Enabled)) {
-					this.SetResult(this.properties, "14000002");
+						== MethodPermissionResults.Accept)) {
+					this.SetResult(this.properties, "14000002", null);
 					return null;
 				}
 
@@ -91,7 +89,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						OnlineFlags.Online1 | OnlineFlags.Online8,
 						out strParam);
 				if (!res) {
-					this.SetResult(this.properties, strParam);
+					this.SetResult(this.properties, strParam, null);
 					return null;
 				}
 
@@ -102,12 +100,12 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				this.properties.External.Online = (int)OnlineFlags.Online2;
 
 				// 準備処理実行前にHTCプロパティを初期化
-				this.properties.External.ResultCd = ExternalResultCodes.NormalEnd;
+				this.properties.External.ResultCd = "00000000";
 				this.properties.External.ResultMessage = null;
 				this.properties.External.ReceivedRecord = 0;
 				this.properties.External.EndingMessage = null;
 				this.properties.External.EndingReasonCd = "   ";
-				this.properties.External.FileDLStatus = (int)ExternalFlags.FileDLStatus.NotTargetFile; // 対象ファイルなし
+				this.properties.External.FileDLStatus = 0; // 対象ファイルなし
 				// ガイダンス情報初期化
 				this.properties.External.Guidance1 = null;
 				this.properties.External.Guidance2 = null;
@@ -146,7 +144,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				String messageId;
 				bool res = this.propChecker.Check(properties, out messageId);
 				if (!res) {
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return;
 				}
 
@@ -171,7 +169,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						this.DoCancelBiz(this.properties,
 								this.properties.Internal.SessionId,
 								"1",
-								BusinessUtilities.TacitUserCancel);
+								Business.BusinessConstants.ST_TACIT_USER_CANCEL);
 
 						// DB上の彼我の処理対象コンテキストをクリア
 						this.properties.Internal.CenterBusinessContext.Clear();
@@ -191,16 +189,16 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 					DownloadBizRequest bizRequest = new DownloadBizRequest(this.properties);
 					// When the center reports that no download is needed, the session is closed.
 					// The result code then decides whether to continue.
-					DownloadBizResult bizResult = (DownloadBizResult)BusinessController.Exec(ExternalIOConstants.BizIdDL01, bizRequest);
+					DownloadBizResult bizResult = (DownloadBizResult)BusinessController.Exec("DL01", bizRequest);
 					// セッション情報更新処理メソッド(取引中止入出力業務用)
-					if (BusinessUtilities.DownloadNotRequired.Equals(bizResult.StatusCd)) {
+					if (Business.BusinessConstants.ST_DOWNLOAD_NOT_REQUIRED.Equals(bizResult.StatusCd)) {
 						this.DoCancelBiz(properties,
 								bizResult.SessionId,
 								"1",
 								bizResult.StatusCd);
 					}
 					// 戻り値の判定
-					if (!ExternalResultCodes.NormalEnd.Equals(bizResult.ResultCd)) {
+					if (!"00000000".Equals(bizResult.ResultCd)) {
 						this.SetResult(properties, bizResult.ResultCd, bizResult.ResultMsg);
 						return;
 					}
@@ -222,7 +220,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						this.properties.External.ContentCd,
 						out matching);
 				if (!matching) {
-					this.SetResult(this.properties, "14900001");
+					this.SetResult(this.properties, "14900001", null);
 					return;
 				}
 				// ファイル出力情報を作成
@@ -242,7 +240,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				BankDetailRecord bankInfoDetail = bankInfo.BankInfoRecord.DetailRecord;
 				//2012 V4.0 対応 Modify Start
 				// HTCプロパティ設定
-				this.SetResult(this.properties, ExternalResultCodes.NormalEnd);
+				this.SetResult(this.properties, "00000000", null);
 				// Bank name, service name and number types are set only on the success path, after
 				// the output file has been written.
 				this.properties.External.BankName = bankInfoDetail.BankName;

@@ -1,17 +1,14 @@
 using Garvavan.Evvero.EBConnect.Business.Control;
 using Garvavan.Evvero.EBConnect.Business.Control.Download;
-using Garvavan.Evvero.EBConnect.Business.Control.Transaction;
 using Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle;
 using Garvavan.Evvero.EBConnect.ClientApi.Utilities;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter;
 using Garvavan.Evvero.EBConnect.ClientApi.Validation.Property;
 using Garvavan.Evvero.EBConnect.Common;
-using Garvavan.Evvero.EBConnect.Communication.Client;
 using Garvavan.Evvero.EBConnect.FileIO.Data;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Anser;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Anser;
 using Garvavan.Evvero.EBConnect.IOManagement;
-using Garvavan.Evvero.EBConnect.IOManagement.Database.Data;
 using Garvavan.Evvero.EBConnect.Utilities;
 using System;
 
@@ -71,14 +68,14 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				if (!this.propChecker.IsClientVersionNotNull(
 						this.properties.External.ClientVersion,
 						out messageId)) {
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return null;
 				}
 
 				// 実行可否の確認(拒否なら終了)
 				if (!(this.methodPermission.EntryPermission()
-						== MethodPermission.PermissionResult.Enabled)) {
-					this.SetResult(this.properties, "14000002");
+						== MethodPermissionResults.Accept)) {
+					this.SetResult(this.properties, "14000002", null);
 					return null;
 				}
 
@@ -91,7 +88,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						OnlineFlags.Online1 | OnlineFlags.Online8,
 						out strParam);
 				if (!res) {
-					this.SetResult(this.properties, strParam);
+					this.SetResult(this.properties, strParam, null);
 					return null;
 				}
 
@@ -102,11 +99,11 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				this.properties.External.Online = (int)OnlineFlags.Online2;
 
 				// 準備処理実行前にHTCプロパティを初期化
-				this.SetResult(this.properties, ExternalResultCodes.NormalEnd);
+				this.SetResult(this.properties, "00000000", null);
 				this.properties.External.ReceivedRecord = 0;
 				this.properties.External.EndingMessage = null;
 				this.properties.External.EndingReasonCd = "   ";
-				this.properties.External.FileDLStatus = (int)ExternalFlags.FileDLStatus.NotTargetFile; // 対象ファイルなし
+				this.properties.External.FileDLStatus = 0; // 対象ファイルなし
 				// 振替結果日付は初期化
 				this.properties.External.TransactionDate = null;
 				// ガイダンス情報初期化
@@ -144,7 +141,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				String messageId;
 				bool res = this.propChecker.Check(properties, out messageId);
 				if (!res) {
-					this.SetResult(this.properties, messageId);
+					this.SetResult(this.properties, messageId, null);
 					return;
 				}
 
@@ -163,7 +160,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 					this.DoCancelBiz(this.properties,
 						this.properties.Internal.SessionId,
 						"1",
-						BusinessUtilities.TacitUserCancel);
+						Business.BusinessConstants.ST_TACIT_USER_CANCEL);
 
 					// DB上の彼我の処理対象コンテキストをクリア
 					this.properties.Internal.CenterBusinessContext.Clear();
@@ -173,9 +170,9 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				DownloadBizRequest bizRequest = new DownloadBizRequest(this.properties);
 				// Unlike the bank list and input items, the download here runs on every call, with
 				// no once-a-day check.
-				DownloadBizResult bizResult = (DownloadBizResult)BusinessController.Exec(ExternalIOConstants.BizIdDL01, bizRequest);
+				DownloadBizResult bizResult = (DownloadBizResult)BusinessController.Exec("DL01", bizRequest);
 				// セッション情報更新処理メソッド(取引中止入出力業務用)
-				if (BusinessUtilities.DownloadNotRequired.Equals(bizResult.StatusCd)) {
+				if (Business.BusinessConstants.ST_DOWNLOAD_NOT_REQUIRED.Equals(bizResult.StatusCd)) {
 					// When the center reports that no download is needed, the session is closed.
 					// The result code then decides whether to continue.
 					this.DoCancelBiz(properties,
@@ -184,7 +181,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						bizResult.StatusCd);
 				}
 				// 戻り値の判定
-				if (!ExternalResultCodes.NormalEnd.Equals(bizResult.ResultCd)) {
+				if (!"00000000".Equals(bizResult.ResultCd)) {
 					this.SetResult(properties, bizResult.ResultCd, bizResult.ResultMsg);
 					return;
 				}
@@ -219,7 +216,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				// オプショナルデータをPRメッセージにセット
 				this.properties.External.PRMessage = bizResult.OptionalData;
 				// 成功HTCプロパティセット(戻り値)
-				this.SetResult(this.properties, ExternalResultCodes.NormalEnd);
+				this.SetResult(this.properties, "00000000", null);
 				// 金融機関名取得
 				BankDetailRecord bankInfoDetail = bankInfo.BankInfoRecord.DetailRecord;
 				//2012 V4.0 対応 Modify Start

@@ -24,6 +24,7 @@ namespace Garvavan.Evvero.EBConnect.Common
         private byte[] centerCd;
         private ZenginOrderFileData orderFileData;
         private ZenginConfigFileData configFileData;
+        private string activationId;
 
         /* ===================================================================
          * Constructor
@@ -231,6 +232,18 @@ namespace Garvavan.Evvero.EBConnect.Common
             set
             {
                 this.configFileData = value;
+            }
+        }
+
+        public string ActivationId
+        {
+            get
+            {
+                return activationId;
+            }
+            set
+            {
+                activationId = value;
             }
         }
     }

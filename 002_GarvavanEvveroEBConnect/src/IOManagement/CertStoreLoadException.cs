@@ -1,5 +1,4 @@
 using System; 
-using Garvavan.Evvero.EBConnect.Commons; 
  
 namespace Garvavan.Evvero.EBConnect.IOManagement
 { 

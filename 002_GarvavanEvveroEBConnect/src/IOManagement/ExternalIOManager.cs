@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Garvavan.Evvero.EBConnect.Commons;
 using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Data;
 using Garvavan.Evvero.EBConnect.FileIO.Info;

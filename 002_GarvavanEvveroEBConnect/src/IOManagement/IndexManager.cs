@@ -1,5 +1,4 @@
 using System;
-using Garvavan.Evvero.EBConnect.Commons;
 using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Common;

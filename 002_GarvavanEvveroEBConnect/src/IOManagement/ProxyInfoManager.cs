@@ -449,7 +449,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
             {
                 // Null access type and null access method form the initial record written for a
                 // missing or unreadable file.
-                ProxyInfoFileData fileData = new ProxyInfoFileData(accessType: null, accessMethod: null);
+                ProxyInfoFileData fileData = new ProxyInfoFileData(null, null);
                 // This runs without taking the mutex itself; from GetProxyFileData the mutex is
                 // already held.
                 SaveToProxyInfoFile(fileData);

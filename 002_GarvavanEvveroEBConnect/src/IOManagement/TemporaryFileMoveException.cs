@@ -1,5 +1,4 @@
 using System;
-using Garvavan.Evvero.EBConnect.Commons;
 using Garvavan.Evvero.EBConnect.FileIO;
 
 namespace Garvavan.Evvero.EBConnect.IOManagement

@@ -159,7 +159,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
             {
                 // Forms that do not carry an edit pattern are saved under the no-edit pattern
                 // value.
-                string itemEditPtn = ((int)ItemEditPattern.NoEdition).ToString();
+                string itemEditPtn = ((int)ItemEditPattern.None).ToString();
                 IAnserFormattableFileInfo anserFormattableFileInfo = fileInfo as IAnserFormattableFileInfo;
                 if (anserFormattableFileInfo != null)
                 {
@@ -207,7 +207,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
         {
             try
             {
-                string itemEditPtn = ((int)ItemEditPattern.NoEdition).ToString();
+                string itemEditPtn = ((int)ItemEditPattern.None).ToString();
                 IAnserFormattableFileInfo anserFormattableFileInfo = fileInfo as IAnserFormattableFileInfo;
                 if (anserFormattableFileInfo != null)
                 {
@@ -619,7 +619,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                                 FileType = "02010006",
                                 FilePath = CreateFileName(fileType, TemporaryManager.TEMPORARY_FILE_EXTENSION, itemPattern),
                                 FileData = fileData,
-                                FileMode = FileMode.Append
+                                FileMode = FileIO.FileIOConstants.F_OUTPUT_MODE_APPEND
                             });
                         }
 
@@ -787,7 +787,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
         private static string GetItemPatternValue()
         {
             // Without a matching file, the no-edit pattern is returned, never null.
-            string itemPattern = ((int)ItemEditPattern.NoEdition).ToString();
+            string itemPattern = ((int)ItemEditPattern.None).ToString();
             string[] tmpFileNames = GetDirectoryFiles();
             FileInfo fileInfo = null;
             System.Text.RegularExpressions.Match match = null;

@@ -53,9 +53,9 @@ namespace Garvavan.Evvero.EBConnect.Notification {
 
         private List<System.Windows.Forms.Form> formList = new List<System.Windows.Forms.Form>();
 
-        private NotificationStatus status = NotificationStatus.Standby;
+        private NotificationStatus status = NotificationStatus.Ready;
 
-        private NotificationCancelStatus cancelStatus = NotificationCancelStatus.Idle;
+        private NotificationCancelStatus cancelStatus = NotificationCancelStatus.NotCanceled;
 
 
         /// <summary>
@@ -113,15 +113,15 @@ namespace Garvavan.Evvero.EBConnect.Notification {
             }
 
             lock (lockObj) {
-                // Once cancellation starts, the status never goes back to Idle, so the checker
+                // Once cancellation starts, the status never goes back to NotCanceled, so the checker
                 // cannot be reused after CancelNotify.
-                if (NotificationCancelStatus.Idle != cancelStatus) {
+                if (NotificationCancelStatus.NotCanceled != cancelStatus) {
                     throw new NotificationCanceledException();
                 }
 
                 // A new run may start only from Standby or after a normal end; an abnormal or
                 // cancelled end blocks any further run.
-                if (NotificationStatus.Standby != status && NotificationStatus.NormalEnd != status) {
+                if (NotificationStatus.Ready != status && NotificationStatus.NormalEnd != status) {
                     throw new NotifyingException();
                 }
 
@@ -380,7 +380,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
 
                             // After cancellation starts the dialog is skipped, but disposal still
                             // records its stage.
-                            if (NotificationCancelStatus.Idle == this.cancelStatus) {
+                            if (NotificationCancelStatus.NotCanceled == this.cancelStatus) {
                                 form.ShowDialog();
                             }
                         }
@@ -439,7 +439,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                 try {
                     // 通知結果と通知キャンセル状態が異なる場合は置換する
                     NotificationStatus result = status;
-                    if (NotificationCancelStatus.Idle != cancelStatus) {
+                    if (NotificationCancelStatus.NotCanceled != cancelStatus) {
                         result = NotificationStatus.CancellerEnd;
                     } else if (NotificationStatus.Notifying == status) {
                         result = NotificationStatus.NormalEnd;

@@ -1,4 +1,4 @@
-namespace Garvavan.Evvero.EBConnect.Properties {
+namespace EBC.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

@@ -145,19 +145,19 @@ namespace Garvavan.Evvero.EBConnect.Services
 			// 09:30:00<TAB>1000<TAB>A1001<TAB>..."; null arguments append nothing, so the column
 			// count stays the same.
 			logString.Append(nowDate.ToString(FORMAT_DATE_TIME));
-			logString.Append(CommonConstants.PRINTABLE_TAB);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_TAB);
 			logString.Append(teleCode);
-			logString.Append(CommonConstants.PRINTABLE_TAB);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_TAB);
 			logString.Append(bizID);
-			logString.Append(CommonConstants.PRINTABLE_TAB);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_TAB);
 			logString.Append(contentsCode);
-			logString.Append(CommonConstants.PRINTABLE_TAB);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_TAB);
 			logString.Append(datetime);
-			logString.Append(CommonConstants.PRINTABLE_TAB);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_TAB);
 			logString.Append(sessionId);
-			logString.Append(CommonConstants.PRINTABLE_TAB);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_TAB);
 			logString.Append(resultCode);
-			logString.Append(CommonConstants.PRINTABLE_CRLF);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_REC_DELIMITER);
 
 			return logString.ToString();
 		}
@@ -209,11 +209,11 @@ namespace Garvavan.Evvero.EBConnect.Services
 			StringBuilder logString = new StringBuilder();
 
 			logString.Append(nowDate.ToString(FORMAT_DATE_TIME));
-			logString.Append(CommonConstants.PRINTABLE_CRLF);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_REC_DELIMITER);
 			// ex must not be null; a null here throws inside ErrorLog's try, and only the wrapped
 			// exception reaches the event log.
 			logString.Append(ex.ToString());
-			logString.Append(CommonConstants.PRINTABLE_CRLF);
+			logString.Append(FileIO.FileIOConstants.F_EDIT_REC_DELIMITER);
 
 			return logString.ToString();
 		}
@@ -334,7 +334,7 @@ namespace Garvavan.Evvero.EBConnect.Services
 					{
 						// FileMode.Append creates the file when it is missing, so the new number
 						// from the size check needs no separate create step.
-						stream.Write(logByte, CommonConstants.INT_0, logByte.Length);
+						stream.Write(logByte, 0, logByte.Length);
 					}
 				}
 			}
@@ -390,7 +390,7 @@ namespace Garvavan.Evvero.EBConnect.Services
 			string tmpDate = string.Empty;
 
 			bool exsits = false;
-			for (int i = CommonConstants.INT_0; i < files.Length; i++)
+			for (int i = 0; i < files.Length; i++)
 			{
 				// This relies on every name from GetLogFiles starting with eight digits, which the
 				// file-name regex guarantees.

@@ -295,7 +295,7 @@ namespace Garvavan.Evvero.EBConnect.Utilities
                 {
                     conditions.Add(ATTR_DATA_ALPHABET);
                 }
-                if (DataAttributeTypes.URIMark == (attribute & DataAttributeTypes.URIMark))
+                if (DataAttributeTypes.UriMark == (attribute & DataAttributeTypes.UriMark))
                 {
                     conditions.Add(ATTR_DATA_URI_MARK);
                 }

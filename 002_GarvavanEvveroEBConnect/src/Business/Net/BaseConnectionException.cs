@@ -1,7 +1,6 @@
 namespace Garvavan.Evvero.EBConnect.Business.Net
 {
   using System;
-  using Garvavan.Evvero.EBConnect.Exception;
 
   /// <summary>
   /// Base class for faults raised while calling the web service; subclasses supply the exception

@@ -1,6 +1,5 @@
 namespace Garvavan.Evvero.EBConnect.Business.Net {
     using System;
-    using Garvavan.Evvero.EBConnect.Exception;
 
     /// <summary>
     /// An application error with the fixed code "ClientCertExpired", raised with an optional inner

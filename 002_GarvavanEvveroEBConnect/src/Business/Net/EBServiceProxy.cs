@@ -383,11 +383,11 @@ namespace Garvavan.Evvero.EBConnect.Business.Net
                 // host name.
                 if (uriData.Url != null)
                 {
-                    if (uriData.AccessMethod == AccessMethod.Url)
+                    if (uriData.AccessMethod == (short)AccessMethod.Internet)
                     {
                         uri = uriData.Url.AbsoluteUri;
                     }
-                    else if (uriData.AccessMethod == AccessMethod.Ip
+                    else if (uriData.AccessMethod == (short)AccessMethod.IpVpn
                         && uriData.Ip != null)
                     {
                         uri = uriData.Ip.AbsoluteUri;

@@ -1,7 +1,6 @@
 namespace Garvavan.Evvero.EBConnect.Business.Net
 {
   using System;
-  using Garvavan.Evvero.EBConnect.Exception;
 
   internal class IllegalResponseException : BaseApplicationException
   {

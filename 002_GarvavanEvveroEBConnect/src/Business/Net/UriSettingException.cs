@@ -1,7 +1,6 @@
 namespace Garvavan.Evvero.EBConnect.Business.Net
 {
   using System;
-  using Garvavan.Evvero.EBConnect.Exception;
 
   /// <summary>
   /// An application error with the fixed code "UriSetting"; it does not set a reason code.

@@ -1,3 +1,4 @@
+using Garvavan.Evvero.EBConnect.Common;
 using Garvavan.Evvero.EBConnect.Utilities;
 
 namespace Garvavan.Evvero.EBConnect.ClientApi.Utilities

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Garvavan.Evvero.EBConnect.Commons;
 using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Common;

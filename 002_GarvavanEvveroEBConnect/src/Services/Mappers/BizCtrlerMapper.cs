@@ -1,6 +1,8 @@
 using System.Collections;
 
 using Garvavan.Evvero.EBConnect.Business.Control.Anser;
+using Garvavan.Evvero.EBConnect.Business.Control.Certification;
+using Garvavan.Evvero.EBConnect.Business.Control.Token;
 using Garvavan.Evvero.EBConnect.Business.Control.Zengin;
 using Garvavan.Evvero.EBConnect.Business.Control.Download;
 using Garvavan.Evvero.EBConnect.Business.Control.Common;
@@ -165,6 +167,20 @@ namespace Garvavan.Evvero.EBConnect.Services.Mappers
 			this.Add("DL02", typeof(DownloadBizCtrler).FullName);
 			#endregion
 			#endregion
+			// 認証系処理
+            base.Add("CA1000", typeof(GetClientCertBizCtrler).FullName);
+			// The key is the request code and the value is the full name of the controller type
+			// that handles it.
+			base.Add("CA2000", typeof(UpdateClientCertBizCtrler).FullName);
+            // Token系処理
+            base.Add("CA3010", typeof(ActivateTokenBizCtrler).FullName);
+            // Several codes share one controller; a duplicate key would throw ArgumentException
+            // from Hashtable.Add.
+            base.Add("CA3020", typeof(ActivateTokenBizCtrler).FullName);
+            base.Add("CA3030", typeof(ActivateTokenBizCtrler).FullName);
+            base.Add("CA3090", typeof(ActivateTokenBizCtrler).FullName);
+            base.Add("CA3040", typeof(ShareTokenBizCtrler).FullName);
+            base.Add("CA3050", typeof(ShareTokenBizCtrler).FullName);
 		}
 		#endregion
 	}

@@ -220,6 +220,35 @@ namespace Garvavan.Evvero.EBConnect.Services.Mappers
             // The ConfirmZ entries are not in code order. Only a key's string matters for lookup,
             // because Hashtable does not keep insertion order.
             Add( EC_EXTERNAL_FILE_SAVE + "_" + API_CONFIRM_Z + "_01030003", "16700010" );
+            Add(EC_INTERNAL_FILE_ACCESS + DELIMITER + API_MANAGE_URI, "16200001");
+            Add(EC_EXTERNAL_FILE_SAVE + DELIMITER + API_MANAGE_URI, "16200002");
+            Add(EC_INTERNAL_FILE_ACCESS + DELIMITER + API_MANAGE_CLIENT_CERT, "16300001");
+            Add(EC_EXTERNAL_FILE_SAVE + DELIMITER + API_MANAGE_CLIENT_CERT, "16300002");
+            // The comments above give 16200001 and 16400005 as the internal file access codes.
+            // Which one applies depends on the API suffix, so the same error name gives different
+            // codes per API.
+            Add(EC_CERT_KEY_GENERATE + DELIMITER + API_GET_CLIENT_CERT, "16400002");  // ClientCertGetService専用
+            Add(EC_NO_SUCH_CLIENT_CERT + DELIMITER + API_GET_CLIENT_CERT, "16400003");  // ClientCertGetService専用
+            Add(EC_CLIENT_CERT_IMPORT + DELIMITER + API_GET_CLIENT_CERT, "16400004");  // ClientCertGetService専用
+            Add(EC_INTERNAL_FILE_ACCESS + DELIMITER + API_GET_CLIENT_CERT, "16400005");  // ClientCertGetService専用
+            Add(EC_EXTERNAL_FILE_SAVE + DELIMITER + API_GET_CLIENT_CERT, "16400006");  // ClientCertGetService専用
+            Add(EC_CLIENT_CERT_EXPIRED + DELIMITER + API_GET_CLIENT_CERT, "16400009");  // ClientCertGetService専用
+            // The code 10000009 falls outside the 164xxxxx range that the other GetClientCert
+            // entries use.
+            Add(EC_CLIENT_CERT_CONFIG_UPDATE + DELIMITER + API_GET_CLIENT_CERT, "10000009");  // ClientCertGetService専用
+            Add(EC_CLIENT_CERT_DELETE + DELIMITER + API_GET_CLIENT_CERT, "10000010");  // ClientCertGetService専用
+            // This value, 16400004, is the same one that ClientCertImport gets for this API. The
+            // keys differ, so Add succeeds, but callers cannot tell the two apart by code.
+            Add(EC_UPDATED_CERT_NOT_EXIST + DELIMITER + API_GET_CLIENT_CERT, "16400004");  // ClientCertGetService専用
+            Add(EC_AFTER_OBTAINING_CERT + DELIMITER + API_GET_CLIENT_CERT, "16400999");  // ClientCertGetService専用
+            // Only these two token APIs and GetClientCert have their own certificate-missing or
+            // expired codes. For any other API, a caller gets no entry for a suffixed key.
+            Add(EC_NO_SUCH_CLIENT_CERT + DELIMITER + API_ACTIVATE_TOKEN, "16800002");
+            Add(EC_INTERNAL_FILE_ACCESS + DELIMITER + API_ACTIVATE_TOKEN, "16800003");
+            Add(EC_CLIENT_CERT_EXPIRED + DELIMITER + API_ACTIVATE_TOKEN, "16800004");
+            Add(EC_NO_SUCH_CLIENT_CERT + DELIMITER + API_SHARE_TOKEN, "16900002");
+            Add(EC_INTERNAL_FILE_ACCESS + DELIMITER + API_SHARE_TOKEN, "16900003");
+            Add(EC_CLIENT_CERT_EXPIRED + DELIMITER + API_SHARE_TOKEN, "16900004");
         }
 
         /// <summary>

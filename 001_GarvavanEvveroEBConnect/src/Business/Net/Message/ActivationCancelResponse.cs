@@ -1,10 +1,6 @@
-using Garvavan.Evvero.EBConnect.Log;
 using Garvavan.Evvero.EBConnect.Utilities;
-using Garvavan.Evvero.EBConnect.Block;
 using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.Common;
-using Garvavan.Evvero.EBConnect.Resource;
-using Garvavan.Evvero.EBConnect.Browser;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Garvavan.Evvero.EBConnect.Business.Net.Message

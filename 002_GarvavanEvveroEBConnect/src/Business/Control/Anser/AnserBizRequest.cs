@@ -12,7 +12,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// Holds the references as passed; the properties object is shared with the caller, which
         /// reads values such as the session id back from it.
         /// </summary>
-        private Common.Properties properties;
+        private Garvavan.Evvero.EBConnect.Common.Properties properties;
 
         private Parameters parameters;
 
@@ -26,7 +26,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// </summary>
         /// <param name="properties">取引業務プロパティ</param>
         /// <param name="parameters">業務パラメータ</param>
-        public AnserBizRequest(Common.Properties properties, Parameters parameters)
+        public AnserBizRequest(Garvavan.Evvero.EBConnect.Common.Properties properties, Parameters parameters)
         {
             this.properties = properties;
             this.parameters = parameters;
@@ -38,7 +38,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// <param name="properties">取引業務プロパティ</param>
         /// <param name="parameters">業務パラメータ</param>
         /// <param name="requestCommand">業務コマンド</param>
-        public AnserBizRequest(Common.Properties properties,
+        public AnserBizRequest(Garvavan.Evvero.EBConnect.Common.Properties properties,
             Parameters parameters,
             BizRequestCommand requestCommand)
         {
@@ -50,7 +50,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// <summary>
         /// 取引業務プロパティ
         /// </summary>
-        public Common.Properties Properties
+        public Garvavan.Evvero.EBConnect.Common.Properties Properties
         {
             get
             {

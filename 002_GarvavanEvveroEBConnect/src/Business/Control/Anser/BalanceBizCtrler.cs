@@ -38,7 +38,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                 {
                     // 入力パラメータ・プロパティ取得
                     AnserBizRequest anserBizRequest = (AnserBizRequest)bizRequest;
-                    Common.Properties properties = anserBizRequest.Properties;
+                    Garvavan.Evvero.EBConnect.Common.Properties properties = anserBizRequest.Properties;
                     Parameters parameters = anserBizRequest.Parameters;
 
                     // Reuses the context stored under the current session id so an interrupted
@@ -232,7 +232,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// </summary>
         /// <param name="properties">プロパティ</param>
         /// <returns>残高照会の開始要求の電文</returns>
-        private BalanceRequest CreateStartRequest(Common.Properties properties)
+        private BalanceRequest CreateStartRequest(Garvavan.Evvero.EBConnect.Common.Properties properties)
         {
 
             // The start telegram carries the account number and password; the confirmation
@@ -302,7 +302,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// <param name="properties">プロパティ</param>
         /// <param name="request">要求</param>
         /// <param name="response">応答</param>
-        private void WriteTemporary(Common.Properties properties, 
+        private void WriteTemporary(Garvavan.Evvero.EBConnect.Common.Properties properties, 
             BalanceRequest request, BalanceResponse response)
         {
             BalanceFileData fileData = this.CreateFileData(properties, response);
@@ -338,7 +338,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// </summary>
         /// <param name="properties">プロパティ</param>
         /// <param name="response">応答</param>
-        private BalanceFileData CreateFileData(Common.Properties properties, 
+        private BalanceFileData CreateFileData(Garvavan.Evvero.EBConnect.Common.Properties properties, 
             BalanceResponse response)
         {
 

@@ -792,7 +792,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
             FileIO.Data.Anser.DetailsRecord tradeRecord = new EBConnect.FileIO.Data.Anser.DetailsRecord("備考"
                      , bizHeader.month, bizHeader.day, bizHeader.hour, bizHeader.minute
                      , bizHeader.customerName, bizHeader.bankName, bizHeader.branchName, bizHeader.accountTitle, bizHeader.accountType, bizHeader.accountNo
-                     , null, null, null, null, null, null, null
+                     , null, null, null, null, null, null, null, null
                      , null, null, null, null, null, null, null, null, null, remark, null);
 
             return tradeRecord;

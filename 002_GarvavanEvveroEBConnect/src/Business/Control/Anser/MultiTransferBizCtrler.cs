@@ -103,7 +103,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
 
                 // コマンドの生成
                 bizRequestCommand = multiTransferBizRequest.RequestCommand;
-                if( bizRequestCommand == BizRequestCommand.None )
+                if( bizRequestCommand == BizRequestCommand.NormalStart )
                 {
                     // With no command given, a "105210" reply stops and waits. Only
                     // ResumeAfterConfirm sends the execute request.

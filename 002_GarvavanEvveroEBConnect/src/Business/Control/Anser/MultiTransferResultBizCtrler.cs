@@ -1,7 +1,6 @@
 using System;
 using Garvavan.Evvero.EBConnect.Business.Control;
 using Garvavan.Evvero.EBConnect.Business.Net;
-using Garvavan.Evvero.EBConnect.Business.Report;
 using Garvavan.Evvero.EBConnect.Services;
 using EBCSvc = Garvavan.Evvero.EBConnect.WebReferences;
 using Garvavan.Evvero.EBConnect.Utilities;
@@ -70,8 +69,8 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                     //
                     //--------------------------------------------------------------
                     AnserBizRequest anserBizRequest = (AnserBizRequest)bizRequest;
-                    Common.Properties properties = anserBizRequest.Properties;
-                    Common.Parameters parameters = anserBizRequest.Parameters;
+                    Garvavan.Evvero.EBConnect.Common.Properties properties = anserBizRequest.Properties;
+                    Garvavan.Evvero.EBConnect.Common.Parameters parameters = anserBizRequest.Parameters;
 
                     //--------------------------------------------------------------
                     businessCtx =
@@ -106,7 +105,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                         // the opening request, so resData is read only in the other branches,
                         // after a response has been stored.
                         switch (businessCtx.LastResTeleCode) {
-                            case Define.RESTELE_CODE_106210:
+                            case BusinessConstants.TC_RES_A_MLT_TRN_RSLT_FINISH:
                                 // Page edit info "0" means the page carries remarks, which go to a
                                 // remark file. Any other value means the page content comes as an
                                 // attachment.
@@ -130,7 +129,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                             // This response code marks a further page. Each page is saved before
                             // the cancel check, so a cancelled run still keeps every page already
                             // received.
-                            case Define.RESTELE_CODE_106211:
+                            case BusinessConstants.TC_RES_A_MLT_TRN_RSLT_CONTINUE:
                                 if (PAGE_EDIT_INFO_NONE.Equals(resData.multiTransferResult.pageEditInfo)) {
                                     gatheredAttachements = true;
                                     // 摘要の一時保存
@@ -163,7 +162,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                                 // 次の要求を設定する
                                 reqData = CreateCheckRequest(reqData);
                                 break;
-                            case Define.RESTELE_CODE_100200:
+                            case BusinessConstants.TC_RES_C_END:
                                 lastResult = resData.com.resultCd;
                                 lastErrMessage = resData.com.comInfo;
                                 businessCtx.IsFinalResponse = true;
@@ -185,7 +184,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                                     "NormalEnd");
                                 businessCtx.IsContinuable = false;
                                 break;
-                            case Define.RESTELE_CODE_100291:
+                            case BusinessConstants.TC_RES_C_ERR_CONTINUABLE:
                                 properties.Internal.SessionId = businessCtx.SessionId;
 
                                 // Exit loop
@@ -200,7 +199,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                                 // Exit loop
                                 businessCtx.IsContinuable = false;
                                 break;
-                            case Define.RESTELE_CODE_100290:
+                            case BusinessConstants.TC_RES_C_ERR_UNCONTINUABLE:
                                 businessCtx.IsFinalResponse = true;
                                 lastResult = "00000000";
                                 lastErrMessage = null;
@@ -337,7 +336,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
         /// </summary>
         /// <returns></returns>
         //--------------------------------------------------------------
-        private EBCSvc.MultiTransferResultRequest CreateStartRequest(Common.Properties properties, Common.Parameters parameters)
+        private EBCSvc.MultiTransferResultRequest CreateStartRequest(Garvavan.Evvero.EBConnect.Common.Properties properties, Garvavan.Evvero.EBConnect.Common.Parameters parameters)
         {
             EBCSvc.MultiTransferResultRequest reqData = new EBCSvc.MultiTransferResultRequest();
             try
@@ -349,7 +348,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                 reqData.com = new EBCSvc.Com();
                 // 106110 is the opening request code. The save methods check for it to tell the
                 // first page from later ones.
-                reqData.com.telegramCd = Define.REQTELE_CODE_106110;
+                reqData.com.telegramCd = BusinessConstants.TC_REQ_A_MLT_TRN_RSLT_START;
                 reqData.com.bizID = MappingService.GetProperty(
                     MappingCategory.BizId, properties.External.ServiceCd);
                 reqData.com.mode = properties.External.Mode;
@@ -378,11 +377,11 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                 // サービス判別処理
                 //--------------------------------------------------------------
                 switch (properties.External.ServiceCd) {
-                    case Define.SVC_CD_SVCCD8300:
+                    case "8300":
                         reqData.multiTransferResultInput.requestNo = parameters[PARAM_IDX_REQUEST_NO_RSLT];
                         reqData.multiTransferResultInput.dataCd = parameters[PARAM_IDX_DATA_CODE_APP_RSLT];
                         break;
-                    case Define.SVC_CD_SVCCD8800:
+                    case "8800":
                         // Month and day are left-padded with zeros to two characters, so "7"
                         // becomes "07" and "12" stays "12".
                         string dat1 = DataUtilities.GetLeftPaddedString(
@@ -421,7 +420,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
             // 共通部.....
             //--------------------------------------------------------------
             reqData.com = new EBCSvc.Com();
-            reqData.com.telegramCd = Define.REQTELE_CODE_106120;
+            reqData.com.telegramCd = BusinessConstants.TC_REQ_A_MLT_TRN_RSLT_CHECK;
             reqData.com.bizID =  lastRequest.com.bizID;
             reqData.com.mode = lastRequest.com.mode;
             reqData.com.softwareID = lastRequest.com.softwareID;
@@ -470,12 +469,12 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
                 //--------------------------------------------------------------
                 // 初回要求以外の応答は一時保存とする
                 //--------------------------------------------------------------
-                if(!(Define.REQTELE_CODE_106110.Equals(request.com.telegramCd))) {
+                if(!(BusinessConstants.TC_REQ_A_MLT_TRN_RSLT_START.Equals(request.com.telegramCd))) {
                     fileInfo.FileMode = 1;
                 }
                 // A page break is marked only on a continuation response whose page edit info is
                 // "3".
-                if(Define.RESTELE_CODE_106211.Equals(response.com.telegramCd) &&
+                if(BusinessConstants.TC_RES_A_MLT_TRN_RSLT_CONTINUE.Equals(response.com.telegramCd) &&
                      PAGE_EDIT_INFO_END_OF_PAGE.Equals(response.multiTransferResult.pageEditInfo)) {
                     fileInfo.FileEditInfo = FileEditFlags.PageBreak;
                 }
@@ -510,7 +509,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser
             //--------------------------------------------------------------
             // 初回要求以外の応答は一時保存とする
             //--------------------------------------------------------------
-            if (!(Define.REQTELE_CODE_106110.Equals(request.com.telegramCd))) {
+            if (!(BusinessConstants.TC_REQ_A_MLT_TRN_RSLT_START.Equals(request.com.telegramCd))) {
                 fileInfo.FileMode = 1;
             }
 

@@ -62,7 +62,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 					{
 						switch (ctx.LastResTeleCode)
 						{
-							case DownloadTeleCode.TELE_CD_DOWNLOAD_CHECK_RESPONSE: // ダウンロード要求電文(参照)
+							case BusinessConstants.TC_RES_D_CHECK: // ダウンロード要求電文(参照)
 
 								// Captured before the download request replaces checkResponse, so
 								// the final result still shows the notice from the check step.
@@ -84,12 +84,12 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 									BankInfoManager.SetLastCheckDate(properties.External.BankCd, properties.External.ContentCd);
 
 									// 成功（更新不要）
-									result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessStatusCd.DOWNLOAD_NOT_REQUIRED, checkResultMsgText);
+									result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessConstants.ST_DOWNLOAD_NOT_REQUIRED, checkResultMsgText);
 									ctx.IsContinuable = false;
 								}
 								break;
 
-							case DownloadTeleCode.TELE_CD_DOWNLOAD_DOWNLOAD_RESPONSE: // ダウンロード要求電文(実行)
+							case BusinessConstants.TC_RES_D_DOWNLOAD: // ダウンロード要求電文(実行)
 								// 正常
 								ctx.IsFinalResponse = true; // 最終リスポンス設定
 
@@ -98,17 +98,17 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 
 								// checkResultMsgText comes from the check step while the result
 								// code and message come from the download response.
-								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessStatusCd.NORMAL_END, checkResultMsgText);
+								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessConstants.ST_NORMAL_END, checkResultMsgText);
 
 								ctx.IsContinuable = false;
 								break;
 
-							case DownloadTeleCode.TELE_CD_FAILD:
+							case BusinessConstants.TC_RES_D_ERR_UNCONTINUABLE:
 								// 中継電文
 								ctx.IsFinalResponse = true; // 最終リスポンス設定
 
 								// 継続不能
-								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessStatusCd.ERROR_UNCONTINUABLE, checkResultMsgText);
+								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessConstants.ST_ERROR_UNCONTINUABLE, checkResultMsgText);
 								ctx.IsContinuable = false;
 								break;
 
@@ -198,7 +198,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 		{
 			DownloadRequest request = new DownloadRequest();
 			request.com = new Com();
-			request.com.telegramCd = DownloadTeleCode.TELE_CD_BANKINFO_DOWNLOAD_CHECK_REQUEST;
+			request.com.telegramCd = BusinessConstants.TC_REQ_D_INFO_CHECK_BANK_INFO;
 			request.com.bizID = "D0100";
 			request.com.mode = properties.External.Mode;
 			request.com.softwareID = properties.External.ClientVersion;
@@ -206,7 +206,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 			request.bizCom3 = new BizCom3();
 			// Bank code and area number go only into the check request; the download request built
 			// from it does not copy them.
-			request.bizCom3.ver = BusinessCommon3BizMessageFormat.LOWER_LIMIT; // このバージョンには下限値が入っていればOK
+			request.bizCom3.ver = BusinessConstants.BIZCOM3_VERSION_DEFAULT; // このバージョンには下限値が入っていればOK
 			request.anserMenuInput = new AnserMenuInput();
 			request.anserMenuInput.bankCd = properties.External.BankCd;
 			request.anserMenuInput.areaNo = properties.Internal.AccessPointNo;
@@ -224,7 +224,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 		{
 			DownloadRequest request = new DownloadRequest();
 			request.com = new Com();
-			request.com.telegramCd = DownloadTeleCode.TELE_CD_DOWNLOAD_DOWNLOAD_REQUEST;
+			request.com.telegramCd = BusinessConstants.TC_REQ_D_DOWNLOAD;
 			request.com.bizID = preRequest.com.bizID;
 			request.com.mode = preRequest.com.mode;
 			request.com.softwareID = preRequest.com.softwareID;

@@ -63,7 +63,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 						// ends the loop.
 						switch (ctx.LastResTeleCode)
 						{
-							case DownloadTeleCode.TELE_CD_DOWNLOAD_CHECK_RESPONSE: // ダウンロード要求電文(参照)
+							case BusinessConstants.TC_RES_D_CHECK: // ダウンロード要求電文(参照)
 								// The server version returned here is kept in date and later
 								// passed to SaveDownloadFile, so it must survive until the
 								// download response arrives.
@@ -84,14 +84,14 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 									AvailableBankInfoManager.SetLastCheckDate(properties.External.ContentCd);
 
 									// 成功（更新不要）
-									result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessStatusCd.DOWNLOAD_NOT_REQUIRED);
+									result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessConstants.ST_DOWNLOAD_NOT_REQUIRED);
 									// Ending here skips the send below, so no download request
 									// goes out when versions match.
 									ctx.IsContinuable = false;
 								}
 								break;
 
-							case DownloadTeleCode.TELE_CD_DOWNLOAD_DOWNLOAD_RESPONSE: // ダウンロード要求電文(実行)
+							case BusinessConstants.TC_RES_D_DOWNLOAD: // ダウンロード要求電文(実行)
 								// 正常
 								ctx.IsFinalResponse = true; // 最終リスポンス設定
 								// Saving before building the result means a missing attachment
@@ -100,17 +100,17 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 								// The result code and message come from checkResponse, which at
 								// this point holds the download response, not the earlier check
 								// response.
-								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessStatusCd.NORMAL_END);
+								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessConstants.ST_NORMAL_END);
 
 								ctx.IsContinuable = false;
 								break;
 
-							case DownloadTeleCode.TELE_CD_FAILD:
+							case BusinessConstants.TC_RES_D_ERR_UNCONTINUABLE:
 								// 中継電文
 								ctx.IsFinalResponse = true; // 最終リスポンス設定
 
 								// 継続不能
-								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessStatusCd.ERROR_UNCONTINUABLE);
+								result = new DownloadBizResult(checkResponse.com.resultCd, checkResponse.com.comInfo, ctx.SessionId, BusinessConstants.ST_ERROR_UNCONTINUABLE);
 								ctx.IsContinuable = false;
 								break;
 
@@ -202,7 +202,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 		{
 			DownloadRequest request = new DownloadRequest();
 			request.com = new Com();
-			request.com.telegramCd = DownloadTeleCode.TELE_CD_DOWNLOAD_CHECK_REQUEST;
+			request.com.telegramCd = BusinessConstants.TC_REQ_D_INFO_CHECK;
 			// Fixed business ID for this download; the download request copies it from this check
 			// request.
 			request.com.bizID = "D0200";
@@ -212,7 +212,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 			request.bizCom3 = new BizCom3();
 			// The check request only needs some version; the server replies with its current
 			// version in bizCom3.ver.
-			request.bizCom3.ver = BusinessCommon3BizMessageFormat.LOWER_LIMIT;
+			request.bizCom3.ver = BusinessConstants.BIZCOM3_VERSION_DEFAULT;
 
 			return request;
 		}
@@ -227,7 +227,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Download
 		{
 			DownloadRequest request = new DownloadRequest();
 			request.com = new Com();
-			request.com.telegramCd = DownloadTeleCode.TELE_CD_DOWNLOAD_DOWNLOAD_REQUEST;
+			request.com.telegramCd = BusinessConstants.TC_REQ_D_DOWNLOAD;
 			// Header fields are copied from the check request so both telegrams describe the same
 			// content.
 			request.com.bizID = preRequest.com.bizID;

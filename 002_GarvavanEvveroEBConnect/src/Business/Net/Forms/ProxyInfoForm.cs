@@ -4,7 +4,6 @@ namespace Garvavan.Evvero.EBConnect.Business.Net.Forms
   using System.Drawing;
   using System.Windows.Forms;
   using Garvavan.Evvero.EBConnect.Common;
-  using Garvavan.Evvero.EBConnect.Exception;
   using Garvavan.Evvero.EBConnect.FileIO;
   using Garvavan.Evvero.EBConnect.Utilities;
 

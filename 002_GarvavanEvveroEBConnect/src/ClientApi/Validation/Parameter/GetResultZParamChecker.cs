@@ -3,7 +3,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Garvavan.Evvero.EBConnect.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Zengin;
-using Garvavan.Evvero.EBConnect.FileIO.Interfaces;
 using Garvavan.Evvero.EBConnect.Utilities;
 
 namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter

@@ -29,7 +29,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
         {
             // parameters[0] is the exchange media path; only a ParentDirectory result is accepted.
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
             resultMsg = null;
 
             // 交換媒体格納パス
@@ -40,8 +40,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
                 retBool = false;
                 // The code and the message both come from the same error key, so they stay
                 // consistent; the message names the first parameter.
-                resultCd = GetResultCode(ApiParamErrors.EXCHANGE_MEDIA_PATH_ERROR);
-                resultMsg = GetResultMessage(ClientApiMethod.GetServiceList, ApiParamErrors.EXCHANGE_MEDIA_PATH_ERROR, paramNames[0]);
+                resultCd = GetResultCode(0);
+                resultMsg = GetResultMessage(ClientApiMethod.GetServiceList, 0, paramNames[0]);
             }
 
             return retBool;

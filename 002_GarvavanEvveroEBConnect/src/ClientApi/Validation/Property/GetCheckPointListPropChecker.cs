@@ -1,5 +1,4 @@
 using Garvavan.Evvero.EBConnect.Common;
-using Garvavan.Evvero.EBConnect.Constants;
 using Garvavan.Evvero.EBConnect.Services;
 
 namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Property

@@ -2,12 +2,10 @@ using System;
 using Garvavan.Evvero.EBConnect.Business.Control;
 using Garvavan.Evvero.EBConnect.Business.Net.Message;
 using Garvavan.Evvero.EBConnect.Common;
-using Garvavan.Evvero.EBConnect.Exceptions;
 using Garvavan.Evvero.EBConnect.IOManagement;
 using Garvavan.Evvero.EBConnect.Services;
 using Garvavan.Evvero.EBConnect.Utilities;
 using Garvavan.Evvero.EBConnect.WebReferences;
-using Garvavan.Evvero.EBConnect.WebReferences.Bizx;
 
 namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Property
 {

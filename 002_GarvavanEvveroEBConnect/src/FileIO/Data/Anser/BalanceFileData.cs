@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Garvavan.Evvero.EBConnect.Common;
-using Garvavan.Evvero.EBConnect.FileIO.Framework;
-using Garvavan.Evvero.EBConnect.FileIO.Framework.Attributes;
 
 namespace Garvavan.Evvero.EBConnect.FileIO.Data.Anser
 {

@@ -1,7 +1,5 @@
 using Garvavan.Evvero.EBConnect.Services;
 using Garvavan.Evvero.EBConnect.Common;
-using Garvavan.Evvero.EBConnect.FileIO.Framework;
-using Garvavan.Evvero.EBConnect.FileIO.Framework.Attributes;
 
 namespace Garvavan.Evvero.EBConnect.FileIO.Data.Anser
 {

@@ -96,15 +96,15 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Anser
                             // detail rows are accepted.
                             switch (values[0])
                             {
-                                case RecordID.ITEM_NAME:
-                                case RecordID.ITEM_ATTR:
-                                case RecordID.ITEM_LENGTH:
+                                case FileIOConstants.ITEM_NAME:
+                                case FileIOConstants.ITEM_ATTRIBUTE:
+                                case FileIOConstants.ITEM_LENGTH:
                                     // 「項目名称」「属性情報」「項目長」レコードは無視する。
                                     break;
 
                                 // Only detail rows become records; their order in the list follows
                                 // their order in the file.
-                                case RecordID.DETAIL:
+                                case BalanceRecord.RECORD_TYPE_LISTING:
                                     BalanceRecord record = new BalanceRecord(
                                              values[REC_IDX_RECORD_TYPE]
                                             ,values[REC_IDX_MONTH]

@@ -103,7 +103,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Anser
 
                             switch (values[0])
                             {
-                                case RecordID.BANK:
+                                case BankDetailRecord.RECORD_TYPE:
                                     if (BANK_RECORD_LENGTH <= values.Length)
                                     {
                                         // A non-numeric length falls back to "0" so that
@@ -149,7 +149,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Anser
 
                                     break;
 
-                                case RecordID.MENU:
+                                case BankServiceRecord.RECORD_TYPE:
                                     if (SERVICE_RECORD_LENGTH <= values.Length)
                                     {
                                         BankServiceRecord serviceRecord = new BankServiceRecord(
@@ -194,7 +194,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Anser
 
                                 // Item rows that appear before any header are collected but never
                                 // stored, because a group is only emitted when a header exists.
-                                case RecordID.INPUT:
+                                case BankInputItemDataRecord.RECORD_TYPE:
                                     if (INPUT_ITEM_RECORD_LENGTH <= values.Length)
                                     {
                                         // Same fallback as the bank row: a non-numeric min or max

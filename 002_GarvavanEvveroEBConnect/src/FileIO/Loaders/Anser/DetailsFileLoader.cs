@@ -88,9 +88,9 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Anser
                                 // Detail, note and total rows share one record layout and are kept
                                 // in file order, so consumers tell them apart by the record type
                                 // field.
-                                case RecordID.DETAIL:
-                                case RecordID.NOTES:
-                                case RecordID.TOTAL:
+                                case DetailsRecord.RECORD_TYPE_LISTING:
+                                case DetailsRecord.RECORD_TYPE_REMARK:
+                                case DetailsRecord.RECORD_TYPE_TOTAL:
                                     DetailsRecord record = new DetailsRecord(
                                         values[REC_IDX_RECORD_TYPE],
                                         values[REC_IDX_MONTH],
@@ -127,9 +127,9 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Anser
                                     recordList.Add(record);
                                     break;
 
-                                case RecordID.ITEM_NAME:
-                                case RecordID.ITEM_ATTR:
-                                case RecordID.ITEM_LENGTH:
+                                case FileIOConstants.ITEM_NAME:
+                                case FileIOConstants.ITEM_ATTRIBUTE:
+                                case FileIOConstants.ITEM_LENGTH:
                                     // 「項目名称」「属性情報」「項目長」レコードは無視する。
                                     break;
 

@@ -5,6 +5,7 @@ using System.IO.Compression;
 
 using Garvavan.Evvero.EBConnect.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Data;
+using Garvavan.Evvero.EBConnect.Utilities;
 using Garvavan.Evvero.EBConnect.FileIO.Info;
 using DataCommon = Garvavan.Evvero.EBConnect.FileIO.Data.Common;
 using InfoCommon = Garvavan.Evvero.EBConnect.FileIO.Info.Common;

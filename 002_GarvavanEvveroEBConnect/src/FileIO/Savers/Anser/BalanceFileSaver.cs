@@ -93,21 +93,21 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
 					// 項目名の出力
 					if (itemNameRequired)
 					{
-						string s = CreateRecordString(delimiter, enclosure, FileIOConstants.RECORD_SEPARATOR, editPattern, fileData.ItemNameInfo);
+						string s = CreateRecordString(delimiter, enclosure, FileIOConstants.F_EDIT_REC_DELIMITER, editPattern, fileData.ItemNameInfo);
 						builder.Append(s);
 					}
 
 					// 項目属性の出力
 					if (itemAttributeRequired)
 					{
-						string s = CreateRecordString(delimiter, enclosure, FileIOConstants.RECORD_SEPARATOR, editPattern, fileData.ItemAttributeInfo);
+						string s = CreateRecordString(delimiter, enclosure, FileIOConstants.F_EDIT_REC_DELIMITER, editPattern, fileData.ItemAttributeInfo);
 						builder.Append(s);
 					}
 
 					// 項目長の出力
 					if (itemLengthRequired)
 					{
-						string s = CreateRecordString(delimiter, enclosure, FileIOConstants.RECORD_SEPARATOR, editPattern, fileData.ItemLengthInfo);
+						string s = CreateRecordString(delimiter, enclosure, FileIOConstants.F_EDIT_REC_DELIMITER, editPattern, fileData.ItemLengthInfo);
 						builder.Append(s);
 					}
 				}
@@ -122,7 +122,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
 						// for column; ItemLengthInfo also sets the byte widths for truncation.
 						string record =
 							CreateRecordString(delimiter, enclosure,
-								FileIOConstants.RECORD_SEPARATOR, fileData.ItemLengthInfo, editPattern,
+								FileIOConstants.F_EDIT_REC_DELIMITER, fileData.ItemLengthInfo, editPattern,
 								currRecord.RecordType,
 								DataUtilities.ConvertNumericString(currRecord.Month),
 								DataUtilities.ConvertNumericString(currRecord.Day),

@@ -57,7 +57,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemNameRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             checkPointAnserFileData.ItemNameInfo);
 
                         buff.Append(strItemNameRecord);
@@ -68,7 +68,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemAttributeRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             checkPointAnserFileData.ItemAttributeInfo);
     
                         buff.Append(strItemAttributeRecord);
@@ -79,7 +79,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemLengthRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             checkPointAnserFileData.ItemLengthInfo);
 
                         buff.Append(strItemLengthRecord);
@@ -98,7 +98,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                                 String strRecord = CreateRecordString(
                                     delimiter,
                                     enclosureChar,
-                                    FileIOConstants.F_EDIT_CR_LF,
+                                    FileIOConstants.F_EDIT_REC_DELIMITER,
                                     checkPointAnserFileData.ItemLengthInfo,
                                     new string[] {
                                         record.RecordType,
@@ -147,7 +147,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                             String strRecord = CreateRecordString(
                                 delimiter,
                                 enclosureChar,
-                                FileIOConstants.F_EDIT_CR_LF,
+                                FileIOConstants.F_EDIT_REC_DELIMITER,
                                 new string[] {
                                     record.BankCd,
                                     record.NoType,

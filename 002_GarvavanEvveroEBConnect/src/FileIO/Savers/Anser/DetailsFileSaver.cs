@@ -94,14 +94,14 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
 
                 // In UpdateFile mode the header rows are left out, so the rows appended here join
                 // onto an existing file without repeating its header.
-                if (detailsFileInfo.FileMode != FileMode.UpdateFile)
+                if (detailsFileInfo.FileMode != FileIOConstants.F_OUTPUT_MODE_APPEND)
                 {
                     if (isRequiredItemName)
                     {
                         String strItemNameRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             itemEditFlags,
                             detailsReferFileData.ItemNameInfo); // ソースはコレクション
 
@@ -113,7 +113,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemAttributeRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             itemEditFlags,
                             detailsReferFileData.ItemAttributeInfo); // ソースはコレクション
     
@@ -125,7 +125,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemLengthRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             itemEditFlags,
                             detailsReferFileData.ItemLengthInfo); // ソースはコレクション
 
@@ -144,7 +144,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             detailsReferFileData.ItemLengthInfo, // ソースはコレクション
                             itemEditFlags,
                             new string[] {

@@ -189,7 +189,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                 // Any pattern other than Invalidate and the three handled here falls through the
                 // switch and leaves an all-None array (None being the default enum value), which
                 // is not the same as passing null.
-                if(FundTransferFileInfo.ItemEditPattern != ItemEditPattern.Invalidate)
+                if(FundTransferFileInfo.ItemEditPattern != ItemEditPattern.None)
                 {
                     // クローン生成
                     itemEditFlags = new ItemEditFlags[ITEM_EDIT_PATTERN_LENGTH];
@@ -213,14 +213,14 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
 
                 // In UpdateFile mode the header rows are skipped for appending, as in the other
                 // savers.
-                if (FundTransferFileInfo.FileMode != FileMode.UpdateFile)
+                if (FundTransferFileInfo.FileMode != FileIOConstants.F_OUTPUT_MODE_APPEND)
                 {
                     if (isRequiredItemName)
                     {
                         String strItemNameRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             itemEditFlags,
                             FundTransferFileData.ItemNameInfo); // ソースはコレクション
 
@@ -232,7 +232,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemAttributeRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             itemEditFlags,
                             FundTransferFileData.ItemAttributeInfo); // ソースはコレクション
     
@@ -244,7 +244,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemLengthRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             itemEditFlags,
                             FundTransferFileData.ItemLengthInfo); // ソースはコレクション
 
@@ -260,7 +260,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             FundTransferFileData.ItemLengthInfo, // ソースはコレクション
                             itemEditFlags,
                             new string[] {
@@ -330,7 +330,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strInputControlRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         (String[])list.ToArray(typeof(String))); // ソースはString配列
 
                     buff.Append(strInputControlRecord);

@@ -46,7 +46,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strItemNameRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         InputItemFileData.ItemNameInfo);
 
                     buff.Append(strItemNameRecord);
@@ -57,7 +57,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strItemAttributeRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         InputItemFileData.ItemAttributeInfo);
     
                     buff.Append(strItemAttributeRecord);
@@ -68,7 +68,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strItemLengthRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         InputItemFileData.ItemLengthInfo);
 
                     buff.Append(strItemLengthRecord);
@@ -84,7 +84,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             InputItemFileData.ItemLengthInfo,
                             new string[] {
                                 "入力項目情報",

@@ -41,14 +41,14 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                 
                 // In UpdateFile mode the header rows are omitted so the rows can be appended to an
                 // existing file.
-                if (multiTransferConfirmFileInfo.FileMode != FileMode.UpdateFile)
+                if (multiTransferConfirmFileInfo.FileMode != FileIOConstants.F_OUTPUT_MODE_APPEND)
                 {
                     if (isRequiredItemName)
                     {
                         String strItemNameRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             multiTransferConfirmFileData.ItemNameInfo); // ソースはコレクション
 
                         buff.Append(strItemNameRecord);
@@ -59,7 +59,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemAttributeRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             multiTransferConfirmFileData.ItemAttributeInfo); // ソースはコレクション
     
                         buff.Append(strItemAttributeRecord);
@@ -70,7 +70,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strItemLengthRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             multiTransferConfirmFileData.ItemLengthInfo); // ソースはコレクション
 
                         buff.Append(strItemLengthRecord);
@@ -86,7 +86,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             multiTransferConfirmFileData.ItemLengthInfo, // ソースはコレクション
                             new string[] {
                                 record.RecordType,
@@ -138,7 +138,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strInputControlRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         (String[])list.ToArray(typeof(String))); // ソースはString配列
 
                     buff.Append(strInputControlRecord);

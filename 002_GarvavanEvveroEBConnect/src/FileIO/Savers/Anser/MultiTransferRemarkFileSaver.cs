@@ -37,7 +37,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                 String inputData = fData.Remark;
 
                 // FD/SRV
-                inputData += FileIOConstants.F_EDIT_CR_LF;
+                inputData += FileIOConstants.F_EDIT_REC_DELIMITER;
 
                 // 文字コードを変換する
                 fileBinary = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(inputData);

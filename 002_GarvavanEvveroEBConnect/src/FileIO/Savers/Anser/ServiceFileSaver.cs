@@ -45,7 +45,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strItemNameRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         serviceFileData.ItemNameInfo);
 
                     buff.Append(strItemNameRecord);
@@ -56,7 +56,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strItemAttributeRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         serviceFileData.ItemAttributeInfo);
     
                     buff.Append(strItemAttributeRecord);
@@ -67,7 +67,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                     String strItemLengthRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         serviceFileData.ItemLengthInfo);
 
                     buff.Append(strItemLengthRecord);
@@ -82,7 +82,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                         String strRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             serviceFileData.ItemLengthInfo,
                             new string[] {
                                 "サービス情報",

@@ -45,7 +45,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
                     String strItemNameRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         InputItemData.ItemNameInfo);
 
                     buff.Append(strItemNameRecord);
@@ -56,7 +56,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
                     String strItemAttributeRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         InputItemData.ItemAttributeInfo);
     
                     buff.Append(strItemAttributeRecord);
@@ -67,7 +67,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
                     String strItemLengthRecord = CreateRecordString(
                         delimiter,
                         enclosureChar,
-                        FileIOConstants.F_EDIT_CR_LF,
+                        FileIOConstants.F_EDIT_REC_DELIMITER,
                         InputItemData.ItemLengthInfo);
 
                     buff.Append(strItemLengthRecord);
@@ -82,7 +82,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
                         String strRecord = CreateRecordString(
                             delimiter,
                             enclosureChar,
-                            FileIOConstants.F_EDIT_CR_LF,
+                            FileIOConstants.F_EDIT_REC_DELIMITER,
                             InputItemData.ItemLengthInfo,
                             new string[] {
                                 record.RecordType,

@@ -32,7 +32,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
                 System.IO.FileMode writeMode = System.IO.FileMode.Create;
                 // Any mode other than Append truncates or creates the file, so an existing
                 // attachment is replaced.
-                if (fileInfo.FileMode == FileMode.Append)
+                if (fileInfo.FileMode == FileIOConstants.F_OUTPUT_MODE_APPEND)
                 {
                     writeMode = System.IO.FileMode.Append;
                 }
