@@ -46,15 +46,14 @@ namespace Garvavan.Evvero.EBConnect.CertificateEnrollment
             /// </summary>
             public CX509EnrollmentWrapper()
             {
-                // The ProgID is resolved once per process and cached; the unsynchronized check
-                // means two first callers may both resolve it, which yields the same type.
+                // CreateObject makes the COM object on Windows and, where COM is missing (Mono), an
+                // instance of the loaded class named by the ProgID; a missing ProgID throws here.
+                // The type for the late-bound calls is taken from the first instance and cached.
+                this.comObject = Microsoft.VisualBasic.Interaction.CreateObject(PROG_ID);
                 if (comType == null)
                 {
-                    // Passing true makes a missing or unregistered ProgID throw here instead of
-                    // returning null and failing later on CreateInstance.
-                    comType = System.Type.GetTypeFromProgID(PROG_ID, true);
+                    comType = this.comObject.GetType();
                 }
-                this.comObject = System.Activator.CreateInstance(comType);
             }
 
             #endregion
@@ -135,11 +134,11 @@ namespace Garvavan.Evvero.EBConnect.CertificateEnrollment
             /// </summary>
             public CX509PrivateKeyWrapper()
             {
+                this.comObject = Microsoft.VisualBasic.Interaction.CreateObject(PROG_ID);
                 if (comType == null)
                 {
-                    comType = System.Type.GetTypeFromProgID(PROG_ID, true);
+                    comType = this.comObject.GetType();
                 }
-                this.comObject = System.Activator.CreateInstance(comType);
             }
 
             #endregion
@@ -227,11 +226,11 @@ namespace Garvavan.Evvero.EBConnect.CertificateEnrollment
             /// </summary>
             public CX509CertificateRequestPkcs10Wrapper()
             {
+                this.comObject = Microsoft.VisualBasic.Interaction.CreateObject(PROG_ID);
                 if (comType == null)
                 {
-                    comType = System.Type.GetTypeFromProgID(PROG_ID, true);
+                    comType = this.comObject.GetType();
                 }
-                this.comObject = System.Activator.CreateInstance(comType);
             }
 
             #endregion
@@ -316,11 +315,11 @@ namespace Garvavan.Evvero.EBConnect.CertificateEnrollment
             /// </summary>
             public CObjectIdWrapper()
             {
+                this.comObject = Microsoft.VisualBasic.Interaction.CreateObject(PROG_ID);
                 if (comType == null)
                 {
-                    comType = System.Type.GetTypeFromProgID(PROG_ID, true);
+                    comType = this.comObject.GetType();
                 }
-                this.comObject = System.Activator.CreateInstance(comType);
             }
 
             #endregion

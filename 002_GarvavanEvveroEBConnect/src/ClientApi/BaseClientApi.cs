@@ -16,6 +16,13 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 	//-----------------------------------------------------------------
 	internal abstract class BaseClientApi : IClientApi
 	{
+		// 全銀簡単接続メソッドの戻り値と処理区分(ClientApiConstants の値)
+		public const int RTN_OK = ClientApiConstants.RETURN_CODE_RECEIVED;
+		public const int RTN_WARNING = ClientApiConstants.RETURN_CODE_SUCCESS_ERR_END;
+		public const int RTN_NG = ClientApiConstants.RETURN_CODE_FUNC_ID_FAULT;
+		protected const int ASYNCHRONOUS = ClientApiConstants.PROCESS_CODE_START_REQUEST;
+		protected const int SYNCHRONOUS = ClientApiConstants.PROCESS_CODE_STATUS_CHECK;
+
 		// プロパティクラス
 		protected Garvavan.Evvero.EBConnect.Common.Properties properties;
 		// メソッドパラメータクラス

@@ -114,7 +114,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				}
 
 				// 処理実行権限チェック
-				if (methodPermission.EntryPermission() != MethodPermissionResults.Successful)
+				if (methodPermission.EntryPermission() != MethodPermissionResults.Accept)
 				{
 					// 権限獲得失敗(多重起動エラー)
 					SetResult(properties, "14000002", null);

@@ -10,6 +10,7 @@ using Garvavan.Evvero.EBConnect.Business.Control;
 using Garvavan.Evvero.EBConnect.Business.Control.Zengin;
 using Garvavan.Evvero.EBConnect.Utilities;
 using Garvavan.Evvero.EBConnect.Business;
+using Garvavan.Evvero.EBConnect.FileIO;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Info.Zengin;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Zengin;
@@ -159,8 +160,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				this.tcb = new TcbData((byte[])methodParameters[PARAM_IDX_TCB_BLOCK]);
 
 				//通信制御ブロック初期化
-				this.tcb.SetResultValues(CommConstants.STAT_ACTION_SUCCESS, CommConstants.ED_STAT_COND_SUCCESS,
-				  CommConstants.STAT_ERROR_NONE, "00000000", "00000", CommConstants.EXCEPTION_RESULT_NONE);
+				this.tcb.SetResultValues(BlockDataConstants.OPE_MODE_PREPARING, BlockDataConstants.ST_MODE_PREPARING,
+				  BlockDataConstants.ERR_CD_DEFAULT, "00000000", "00000", BlockDataConstants.EXR_CD_DEFAULT);
 				//1-1-2.引数チェック：機能ＩＤ　　[先に引数の機能ＩＤをチェックする]
 				string validationMessage;
 
@@ -171,7 +172,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                 {
 					// Only the confirm function ID starts background work; the in-response ID
 					// stays synchronous and only reports state.
-					if (CommConstants.DEF_FUNCTION_ID_CONFIRMZ.Equals(this.tcb.FunctionID))
+					if (BlockDataConstants.FUNC_ID_START_DEMAND.Equals(this.tcb.FunctionID))
 					{
 						// From here an early return yields RTN_OK, because the failure is carried
 						// in the control block rather than the return code.
@@ -185,7 +186,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						if (!validOnline)
 						{
 							//通信制御ブロックのステータスを設定する
-							tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+							tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 
 							SetResult(tcb, validationMessage, null);
 
@@ -201,7 +202,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                         //[引数が正常の場合のみステータス情報ファイルを出力する。]
                         syncTermination = OutputResultFile;
 					}
-					else if (CommConstants.DEF_FUNCTION_ID_INRES.Equals(this.tcb.FunctionID))
+					else if (BlockDataConstants.FUNC_ID_STATUS_CHECK.Equals(this.tcb.FunctionID))
 					{
 						// An in-response call returns RTN_WARNING by default; errors are reported
 						// through the control block.
@@ -216,7 +217,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						if (!validOnline)
 						{
 							//通信制御ブロックのステータスを設定する
-							tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+							tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 
 							SetResult(tcb, validationMessage, null);
 
@@ -231,7 +232,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 					  || methodResult == MethodPermissionResults.Illegal)
 					{
 						//通信制御ブロックのステータスを設定する
-						tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+						tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 
 						SetResult(tcb, "14000002", null);
 
@@ -250,7 +251,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				{
 					// An unknown function ID always returns RTN_NG, unlike the branches above that
 					// return their own codes.
-					tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+					tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 					SetResult(tcb, validationMessage, null);
 
 					errRet = BaseClientApi.RTN_NG;
@@ -265,7 +266,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 					bool validInputValue = this.paramChecker.IsValidInputParameter(methodParameters, out validationMessage);	//引数からチェック
 					if (!validInputValue)
 					{
-						tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+						tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 						SetResult(tcb, validationMessage, null);
 
 						return errRet;
@@ -277,7 +278,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				// The client version is required by both the synchronous and asynchronous paths.
 				if (!existsClientVerson)
 				{
-					tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+					tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 
 					SetResult(tcb, validationMessage, null);
 
@@ -289,14 +290,14 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				{
 					case ASYNCHRONOUS:
 						//非同期処理ここから
-						Int32 returnCode = this.methodPermission.EntryPermission();
+						MethodPermissionResults returnCode = this.methodPermission.EntryPermission();
 						// EntryPermission is the gate that stops two background runs starting
 						// together; on refusal the same busy code 14000002 is reported.
-						if (returnCode != BaseClientApi.RTN_OK)
+						if (returnCode != MethodPermissionResults.Accept)
 						{
 							//ライブラリ起動中
 							//通信制御ブロックのステータスを設定する
-							tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+							tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 
 							SetResult(tcb, "14000002", null);
 
@@ -313,7 +314,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						this.onlineInfo.Next = (int)OnlineFlags.Online1;
 
 						//プロパティの初期化
-						this.properties.External.ResultCd = CommConstants.RET_SUCCESS;
+						this.properties.External.ResultCd = Properties.RC_SUCCESS;
 						this.properties.External.ResultMessage = null;
 						this.properties.External.ReceivedRecord = 0;
 						this.properties.External.EndingMessage = null;
@@ -329,8 +330,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 
 						// The control block is published to shared properties so later synchronous
 						// calls can read progress through GetCurrent.
-						this.tcb.SetResultValues(CommConstants.STAT_ACTION_SUCCESS, CommConstants.STAT_COND_INIT,
-						  CommConstants.STAT_ERROR_NONE, null, null, CommConstants.EXCEPTION_RESULT_NONE);
+						this.tcb.SetResultValues(BlockDataConstants.OPE_MODE_PREPARING, BlockDataConstants.ST_MODE_PREPARING,
+						  BlockDataConstants.ERR_CD_DEFAULT, null, null, BlockDataConstants.EXR_CD_DEFAULT);
 						this.properties.Internal.TcbData = this.tcb;
 						this.parameters = parameters;
 
@@ -354,8 +355,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 						else
 						{
 							// 処理中以外だったら、処理未完了にする
-							this.tcb.SetResultValues(CommConstants.STAT_ACTION_IN_PROCESS, CommConstants.STAT_COND_EXECUTED,
-							  CommConstants.STAT_ERROR_NONE, null, null, CommConstants.EXCEPTION_RESULT_NONE);
+							this.tcb.SetResultValues(BlockDataConstants.OPE_MODE_DEFAULT, BlockDataConstants.ST_MODE_END,
+							  BlockDataConstants.ERR_CD_DEFAULT, null, null, BlockDataConstants.EXR_CD_DEFAULT);
 						}
 						break;
 				}
@@ -392,7 +393,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				bool isValidSessionId = this.propChecker.ExistsSessionId(this.properties, out message);
 				if (!isValidSessionId)
 				{
-					this.tcb.SetResultValues(null, CommConstants.STAT_COND_EXP, null, null, null, null);
+					this.tcb.SetResultValues(null, BlockDataConstants.ST_MODE_PREPARING, null, null, null, null);
 					SetResult(this.tcb, message, null);
 					this.isWaitingConfirmZ = false;
 					return ;
@@ -404,7 +405,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				string recLength = this.orderFileData.RecLength;
 				// Example: a transfer order with record ID "1" and a record length of five spaces
 				// gets "00120" instead.
-				if (CommConstants.CODE_DATA_TYPE_TRANSFER.Equals(this.orderFileData.ServiceCd)
+				if (Properties.SC_Z_MULTI_TRANSFER_XML_TRN.Equals(this.orderFileData.ServiceCd)
 				  && ORD_REC_ID_FIXED.Equals(this.orderFileData.RecId)
 				  && ORD_REC_LENGTH_DEFAULT.Equals(recLength))
 				{
@@ -418,13 +419,13 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				// unchanged.
 				ZenginBizResult result = (ZenginBizResult)BusinessController.Exec(this.orderFileData.ServiceCd, bizRequest);
 				// 2段階時の確認依頼応答待ち処理
-				if (CommConstants.BIZ_STATUS_ERROR_CONTINUABLE.Equals(result.StatusCd))
+				if (BusinessConstants.ST_ERROR_CONTINUABLE.Equals(result.StatusCd))
 				{
 					// 確認依頼応答待ちフラグを立てる
 					this.isWaitingConfirmZ = true;
 				}
-				else if (CommConstants.BIZ_STATUS_ABNORMALEND.Equals(result.StatusCd)
-				  || CommConstants.BIZ_STATUS_USERCANCEL.Equals(result.StatusCd))
+				else if (BusinessConstants.ST_ABNORMAL_END.Equals(result.StatusCd)
+				  || BusinessConstants.ST_USER_CANCEL.Equals(result.StatusCd))
 				{
 					//異常終了時か中断の場合はビジネスのキャンセル処理を行う
 					//再送メッセージコードは"1"を設定する
@@ -442,11 +443,11 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				{
 					//結果ファイル格納フォルダへの結果ファイル出力
 					TemporaryFileInfo fileInfo = new TemporaryFileInfo();
-					fileInfo.FileType = FileType.EXTERNAL_SEND;
+					fileInfo.FileType = FileIOConstants.F_TYPE_TEMPORARY;
 					fileInfo.FilePath = this.orderFileData.DataFileName;
 
 					//一括の場合
-					if (CommConstants.CODE_DATA_TYPE_TRANSFER.Equals(this.orderFileData.ServiceCd))
+					if (Properties.SC_Z_MULTI_TRANSFER_XML_TRN.Equals(this.orderFileData.ServiceCd))
 					{
 						//Xml結果
 						fileInfo.FilePath += RSLT_MULTI_TRANSFER_XML_NAME;
@@ -457,11 +458,11 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				}
 
 				//デフォルトの場合は通信制御ブロックの値で回復する
-				if (CommConstants.RET_SUCCESS.Equals(resultCd))
+				if (Properties.RC_SUCCESS.Equals(resultCd))
 				{
 					// On success, the block's own result code and message are kept when they
 					// already hold the in-response success code; otherwise the message is cleared.
-					if (CommConstants.RES_CD_INRES_SUCCESS.Equals(tcb.ResultCd))
+					if (Properties.RC_A0000001.Equals(tcb.ResultCd))
 					{
 						resultCd = tcb.ResultCd;
 						resultMsg = tcb.ResultMessage;
@@ -496,16 +497,16 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 			string errorCd = null;
 			string exResultCd = null;
 			//成功時もしくはクライアント返却値で回復する場合
-			if (CommConstants.RET_SUCCESS.Equals(resultCd)
+			if (Properties.RC_SUCCESS.Equals(resultCd)
 			  || Regex.IsMatch(resultCd, PATTERN_CLIENT_CODE))
 			{
 				//クライアント返却値を設定
-				BlockDataUtilities.ConvertClientResultCd(resultCd, out errorCd, out exResultCd);
+				BlockDataUtilities.ConvertClientResultCd(resultCd, ref errorCd, ref exResultCd);
 			}
 			else
 			{
 				//変換が必要な場合
-				BlockDataUtilities.ConvertCenterResultCd(resultCd, out statusCondition, out errorCd, out exResultCd);
+				BlockDataUtilities.ConvertCenterResultCd(resultCd, ref statusCondition, ref errorCd, ref exResultCd);
 			}
 
 			try
@@ -538,10 +539,10 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				  this.tcb.ExceptionResultCd, this.tcb.ResultCd, this.tcb.ResultMessage);
 
 				ZenginStatusFileInfo info = new ZenginStatusFileInfo();
-				info.FileType = FileType.EXTERNAL_ZENGIN_STATUS;
+				info.FileType = FileIOConstants.F_TYPE_STATUS_Z;
 				// The status file is always written into the configured output folder under a
 				// fixed name.
-				info.FilePath = this.configFileData.OutputFilePath + DIR_SEPARATOR + CommConstants.ZENGIN_STAUS_FILE_NAME;
+				info.FilePath = this.configFileData.OutputFilePath + DIR_SEPARATOR + ClientApiConstants.FILE_NAME_STATUS;
 				info.FileData = statusData;
 
 				ExternalIOManager.SaveToFile(info);
@@ -561,7 +562,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 		{
 			if (this.tcb != null)
 			{
-				this.tcb.SetResultValues(CommConstants.STAT_ACTION_EXIT, null, null, null, null, null);
+				this.tcb.SetResultValues(BlockDataConstants.OPE_MODE_END, null, null, null, null, null);
 			}
 		}
 
@@ -597,7 +598,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 			if(isWaitingConfirmZ)
 			{
 				//状態確認ボタンを押下できるようにする
-				this.onlineInfo.Next = (int)OnlineFlags.Online4;
+				this.onlineInfo.Next = Properties.ONLINE_4;
 			}
 			else
 			{
@@ -662,7 +663,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				// Data is held when the business context was temporarily saved or the exception
 				// code asks for an external save.
 				if ((businessContext != null && businessContext.IsTemporarySaved)
-				  || (CommConstants.EXCEPTION_CD_EXTERNAL_SAVE.Equals(exList.Current.ExceptionCd)))
+				  || (ExternalFileSaveException.EXCEPTION_CD.Equals(exList.Current.ExceptionCd)))
 				{
 					//処理中断で予約の場合
 					isReservation = true;
@@ -689,7 +690,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 					}
 
 					// Online9 is set only after a hold attempt, even if saving failed.
-					onlineInfo.Next = (int)OnlineFlags.Online9;
+					onlineInfo.Next = Properties.ONLINE_9;
 				}
 			}
 			catch (Exception ex)
@@ -722,10 +723,10 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 				{
 					this.tcb.Lock();
 					string statusCondition = BlockDataUtilities.ConvertToErrorStatusCondition(this.tcb.StatusCondition);
-					this.tcb.SetResultValuesWithoutLock(CommConstants.STAT_ACTION_EXIT, statusCondition,
-					  CommConstants.STAT_ERROR_EXCEPTION, null, null, CommConstants.EXCEPTION_RESULT_EXCEPTION);
+					this.tcb.SetResultValuesWithoutLock(BlockDataConstants.OPE_MODE_END, statusCondition,
+					  BlockDataConstants.ERR_CD_OTHERS, null, null, BlockDataConstants.EXR_CD_OTHERS);
 
-					this.tcb.ResultCd = CommConstants.RES_CD_SYSTEM_ERROR;
+					this.tcb.ResultCd = Properties.RC_FATAL;
 					this.tcb.ResultMessage = null;
 				}
 				finally

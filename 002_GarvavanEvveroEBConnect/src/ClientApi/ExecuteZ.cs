@@ -179,8 +179,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 
                         // The rollback target is set to Offline before the state is marked Online,
                         // so a later exception or return restores Offline.
-                        onlineInfo.Next = Connections.Offline;
-                        properties.External.Online = (Int16)Connections.Online;
+                        onlineInfo.Next = Properties.ONLINE_1;
+                        properties.External.Online = (Int16)Properties.ONLINE_2;
 
                         properties.External.ResultCd = "00000000";
                         properties.External.ResultMessage = null;
@@ -199,7 +199,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                         // switched to Holding so that state survives this return.
                         if (TemporaryManager.ExistsHoldingFile())
                         {
-                            onlineInfo.Next = Connections.Holding;
+                            onlineInfo.Next = Properties.ONLINE_9;
                             SetResult(tcb, "16000007", null);
                             return execOption;
                         }
@@ -267,7 +267,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                 if (onlineInfo.IsUpdated)
                 {
                     // 通信状態がオフライン以外に更新されている場合に通信状態変更復元情報があればオフラインへ復元
-                    onlineInfo.Next = Connections.Offline;
+                    onlineInfo.Next = Properties.ONLINE_1;
                 }
                 ExceptionHandler.Exec(tcb, exception, ClientApiMethod.ExecuteZ);
                 return execOption;
@@ -319,7 +319,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                 if (checkPointData.Record != null)
                 {
                     SetResult(tcb, "16000006", null);
-                    onlineInfo.Next = Connections.OnlineDl;
+                    onlineInfo.Next = Properties.ONLINE_8;
                     return;
                 }
 
@@ -360,7 +360,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                 }
 
                 ZenginAttachmentFileData dataFile = null;
-                if (businessType == ZenginBizType.SEND)
+                if (businessType == ZenginBizType.Request)
                 {
                     ZenginAttachmentFileInfo attachmentInfo = new ZenginAttachmentFileInfo();
                     // Z610 and Z611 send a different attachment file type from other services.
@@ -414,7 +414,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                     // A Waiting result keeps the center context alive for a later confirmation.
                     // DoAsyncTermination skips clearing the context when this flag is set.
                     isWaitingConfirmZ = true;
-                    onlineInfo.Next = Connections.OnlineConf;
+                    onlineInfo.Next = Properties.ONLINE_4;
                 }
 
                 isReservation = bizResult.IsTemporarySaved;
@@ -570,7 +570,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
 
         private void HandleException(Exception exception)
         {
-            onlineInfo.Next = Connections.Offline;
+            onlineInfo.Next = Properties.ONLINE_1;
             ApplicationExceptionList ex = new ApplicationExceptionList(exception);
 
             try
@@ -617,7 +617,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                 {
                     try
                     {
-                        if (businessType == ZenginBizType.SEND)
+                        if (businessType == ZenginBizType.Request)
                         {
                             // The send file is kept out of deletion because holding needs it. The
                             // removal must happen before SaveToHoldingFile.
@@ -632,7 +632,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi
                         ex.Add(temporaryException);
                     }
 
-                    onlineInfo.Next = Connections.Holding;
+                    onlineInfo.Next = Properties.ONLINE_9;
                 }
             }
             catch (Exception exceptionUnaccounted)

@@ -2,6 +2,7 @@ using System;
 
 using Garvavan.Evvero.EBConnect.Business.Net;
 using Garvavan.Evvero.EBConnect.Common;
+using Garvavan.Evvero.EBConnect.FileIO.Data.Common;
 using Garvavan.Evvero.EBConnect.FileIO.Data.Zengin;
 using Garvavan.Evvero.EBConnect.IOManagement;
 using Garvavan.Evvero.EBConnect.Services;
@@ -72,10 +73,10 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Zengin
 		{
 			FileTransmitRequest request = new FileTransmitRequest();
 			request.com = new Com();
-			request.com.telegramCd = ZenginTeleCode.TELE_CD_FILE_TRAN_RESULT_START_REQUEST;
+			request.com.telegramCd = BusinessConstants.TC_REQ_Z_FILE_TRN_RSLT_START;
 			// The business ID is looked up from the result prefix joined with the order's service
 			// code.
-			request.com.bizID = MappingService.GetProperty(MappingCategory.BizId, ZenginServiceCd.BUSINESS_ID_RESULT + order.ServiceCd); // 電文共通.業務ID
+			request.com.bizID = MappingService.GetProperty(MappingCategory.BizId, "R" + order.ServiceCd); // 電文共通.業務ID
 			request.com.mode = properties.External.Mode;
 			request.com.softwareID = properties.External.ClientVersion;
 			request.com.contentCd = properties.External.ContentCd;
@@ -98,7 +99,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Zengin
 		{
 			FileTransmitRequest request = new FileTransmitRequest();
 			request.com = new Com();
-			request.com.telegramCd = ZenginTeleCode.TELE_CD_FILE_TRAN_RESULT_END_REQUEST;
+			request.com.telegramCd = BusinessConstants.TC_REQ_Z_FILE_TRN_RSLT_END;
 			// Every field is copied from the previous request so the end request matches the
 			// transfer it closes.
 			request.com.bizID = lastRequest.com.bizID;

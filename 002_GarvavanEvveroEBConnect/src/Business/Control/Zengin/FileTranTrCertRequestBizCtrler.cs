@@ -203,7 +203,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Zengin
                                         // 認証局要求送信
                                         lastRequest = CreateTransferTranCertRequest(lastRequest, lastResponse, parameters[2]);
                                         break;
-                                    case BizRequestCommand.StopAfterConfirm:
+                                    case BizRequestCommand.StopWhenConfirm:
                                     // Stops to wait for confirmation: the two-dimensional code is
                                     // decoded from Base64 and the session, telegrams and input
                                     // files are stored in properties, so that a later call with

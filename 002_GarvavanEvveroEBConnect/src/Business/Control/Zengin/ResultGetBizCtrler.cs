@@ -81,7 +81,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Zengin
                     }
                     else
                     {
-                        context = new Garvavan.Evvero.EBConnect.Business.BusinessContext(request.SessionId);
+                        context = new BusinessContext(request.SessionId);
                     }
 
                     // ---------------------------------

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections;
+using Garvavan.Evvero.EBConnect.Common;
 using Garvavan.Evvero.EBConnect.Utilities;
 using Garvavan.Evvero.EBConnect.Services;
 
@@ -22,7 +23,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle.Handlers
 		public BaseExHandler()
 		{
 			//デフォルトエラーコードを設定する
-			this.defaultErrorCode = CommConstants.RES_CD_SYSTEM_ERROR;
+			this.defaultErrorCode = Properties.RC_FATAL;
 		}
 
 		/// <summary>

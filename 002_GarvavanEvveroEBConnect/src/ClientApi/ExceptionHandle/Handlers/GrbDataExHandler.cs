@@ -20,7 +20,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle.Handlers
 		{
 			GrbData grbData = null;
 			// If mapping fails, the block still receives the system error code and a null message.
-			string resultCd = CommConstants.RES_CD_SYSTEM_ERROR;
+			string resultCd = Properties.RC_FATAL;
 			string resultMsg = null;
 
 			try

@@ -21,7 +21,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle.Handlers
 			Properties properties = null;
 			// Lookup failures are logged and the system error defaults are still written to the
 			// properties.
-			string resultCd = CommConstants.RES_CD_SYSTEM_ERROR;
+			string resultCd = Properties.RC_FATAL;
 			string resultMsg = null;
 
 			try

@@ -22,8 +22,8 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle.Handlers
 			TcbData tcb = null;
 			string statusCondition = null;
 			// These defaults are written when mapping fails; the status condition then stays null.
-			string errorCd = CommConstants.STAT_ERROR_EXCEPTION;
-			string exResultCd = CommConstants.EXCEPTION_RESULT_EXCEPTION;
+			string errorCd = BlockDataConstants.ERR_CD_OTHERS;
+			string exResultCd = BlockDataConstants.EXR_CD_OTHERS;
 			string resultCd = this.defaultErrorCode;
 			string resultMsg = null;
 			
@@ -134,11 +134,11 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.ExceptionHandle.Handlers
 			ZenginResults zenginResults = null;
 
 			//デフォルト値
-			string errorCd = CommConstants.STAT_ERROR_EXCEPTION;
-			string exResultCd = CommConstants.EXCEPTION_RESULT_EXCEPTION;
+			string errorCd = BlockDataConstants.ERR_CD_OTHERS;
+			string exResultCd = BlockDataConstants.EXR_CD_OTHERS;
 
 			//クライアント返却値を設定
-			BlockDataUtilities.ConvertClientResultCd(resultCd, out errorCd, out exResultCd);
+			BlockDataUtilities.ConvertClientResultCd(resultCd, ref errorCd, ref exResultCd);
 			zenginResults = new ZenginResults(resultCd, resultMsg, errorCd, exResultCd);
 
 			return zenginResults;

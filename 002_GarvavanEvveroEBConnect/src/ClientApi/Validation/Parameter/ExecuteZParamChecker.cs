@@ -546,7 +546,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
             if (result)
             {
                 // 相手先利用＋全銀EDIデータ授受、EBCOMデータ伝送且つ固定長の場合に有効
-                if (businessType == ZenginBizType.Transfer && ORD_REC_ID_FIXED.Equals(fileData.RecId))
+                if (businessType == ZenginBizType.Request && ORD_REC_ID_FIXED.Equals(fileData.RecId))
                 {
                     result = DataUtilities.IsValidDataAttr(fileData.Block, DataAttributeTypes.Number);
                     if (result)
@@ -565,7 +565,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
 
             // 全銀Zフォーマット拡張使用フラグチェック
             // 相手先利用＋全銀EDIデータ授受の場合に有効
-            if (result && businessType == ZenginBizType.Transfer)
+            if (result && businessType == ZenginBizType.Request)
             {
                 if (!ORD_EXTEND_Z_NOT_USE.Equals(fileData.ExpandZOrderUse)
                         && !ORD_EXTEND_Z_USE.Equals(fileData.ExpandZOrderUse))
@@ -579,7 +579,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
             if (result)
             {
                 // 相手先利用＋全銀EDIデータ授受、EBCOMデータ伝送の場合に有効
-                if (businessType == ZenginBizType.Transfer)
+                if (businessType == ZenginBizType.Request)
                 {
                     // For Inquiry and other business types, this step is skipped and result stays
                     // true.
@@ -708,7 +708,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
 
             // 依頼ファイルの送信データレコード間の区切り制御のチェック
             // 相手先利用＋全銀EDIデータ授受、EBCOMデータ伝送の場合に有効
-            if (result && businessType == ZenginBizType.Transfer)
+            if (result && businessType == ZenginBizType.Request)
             {
                 if (!ORD_SEND_REC_SEP_NONE.Equals(fileData.SendRecordSeparater)
                         && !ORD_SEND_REC_SEP_ADD.Equals(fileData.SendRecordSeparater))
@@ -733,7 +733,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
 
             // 依頼ファイルの送信ファイル終端の除去指定のチェック
             // 相手先利用＋全銀EDIデータ授受、EBCOMデータ伝送の場合に有効
-            if (result && businessType == ZenginBizType.Transfer)
+            if (result && businessType == ZenginBizType.Request)
             {
                 result = DataUtilities.IsValidDataAttr(fileData.SendFileEof, DataAttributeTypes.Number);
                 if (result)
@@ -781,7 +781,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
                     FileDirResult ret = FileUtilities.ExistsFileAndDirectory(fileData.DataFileName);
                     // For Transfer, the data file must already exist. For Inquiry, only its parent
                     // folder must exist, because the file is written there.
-                    if (businessType == ZenginBizType.Transfer)
+                    if (businessType == ZenginBizType.Request)
                     {
                         if (ret != FileDirResult.File)
                         {

@@ -132,7 +132,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
             // Every check method starts at success and overwrites both the flag and the code only
             // when a check fails.
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
 
             // Comparison is exact and case-sensitive, and null fails, so "f5" or " F5" are
             // rejected with 16601001.
@@ -163,7 +163,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
             // grb must not be null; only the input search path is checked here, not the other GRB
             // fields.
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
 
             // 交換媒体ファイルの格納パスが存在しない
             if (!Directory.Exists(grb.InputFileSearchPath))
@@ -187,7 +187,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
         public bool CheckGrbTimer(GrbData grb, out string resultCd)
         {
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
 
             // 結果受信用のGRBデータのタイマー値が仕様外の値
             if (!GRB_TIMER_VALUE_DEFAULT.Equals(grb.Timer) &&
@@ -212,7 +212,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
         public bool CheckConfigOutputFilePath(ZenginConfigFileData fileData, out string resultCd)
         {
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
 
             // 第二レコードの長さ
             ZenginConfigFileData configData = fileData;
@@ -259,7 +259,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
             // then IP access point. The first failure sets the result code and skips the remaining
             // checks.
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
 
             // 第一レコードの長さ
             ZenginConfigFileData configData = fileData;
@@ -337,7 +337,7 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Parameter
             // Each block runs only while every earlier check has passed, so resultCd always holds
             // the code of the first failure.
             bool retBool = true;
-            resultCd = SUCCESS_CODE;
+            resultCd = "00000000";
 
             // 業務区分の格納先
             ZenginBizType bizType = ZenginBizType.None;

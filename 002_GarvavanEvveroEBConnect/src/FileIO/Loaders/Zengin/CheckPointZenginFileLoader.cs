@@ -84,7 +84,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 								strTempSep = encode.GetString(byteSep);
 
 								// 改行文字列だった場合
-								if (FileIOConstants.RECORD_SEPARATOR.Equals(strTempSep))
+								if (FileIOConstants.F_EDIT_REC_DELIMITER.Equals(strTempSep))
 								{
 									// 行データ（改行含まない）のbyte数
 									int len = (int) ms.Position - startIndex;
@@ -194,7 +194,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 		/// </remarks>
 		private byte[][] CreateRecordItemArray(byte[] recordData)
 		{
-			byte[] tempTab = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(FileIOConstants.COLUMN_SEPARATOR);
+			byte[] tempTab = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(FileIOConstants.F_EDIT_TAB);
 			byte byteTab = tempTab[0];
 			ArrayList arrayList = new ArrayList();
 
@@ -206,7 +206,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 			string id = CommonConstants.ENCODING_SHIFT_JIS.GetString(recordId);
 
 			// 「CPLZ」でないレコードの場合
-			if (!FileIOConstants.RECORD_ID.Equals(id))
+			if (!FileIOConstants.INIT_BANK_CD_CPLZ.Equals(id))
 			{
 				// 金融機関コード
 				byte byteBankCd = 0;
@@ -270,7 +270,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 		private byte[][] SplitTabByte(byte[] recordData)
 		{
 			// Tabを取得
-			byte[] tempTab = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(FileIOConstants.COLUMN_SEPARATOR);
+			byte[] tempTab = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(FileIOConstants.F_EDIT_TAB);
 			byte byteTab = tempTab[0];
 
 			ArrayList arrayList = new ArrayList();

@@ -37,7 +37,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 					using (MemoryStream ms = new MemoryStream(byteArray))
 					{
 						byte[] checkByte = new byte[CHECK_BYTES];
-						byte[] seperator = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(FileIOConstants.RECORD_SEPARATOR);
+						byte[] seperator = CommonConstants.ENCODING_SHIFT_JIS.GetBytes(FileIOConstants.F_EDIT_REC_DELIMITER);
 
 						ArrayList positionList = new ArrayList();
 						int shiftPosition = 0;

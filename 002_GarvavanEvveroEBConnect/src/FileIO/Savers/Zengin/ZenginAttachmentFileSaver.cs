@@ -131,7 +131,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Zengin
 
 				// 出力ファイルを開く
 				FileMode mode = FileMode.Create;
-				if (fileInfo.FileMode == FileZipMode.Adding)
+				if (fileInfo.FileMode == FileIOConstants.F_OUTPUT_MODE_APPEND)
 				{
 					mode = FileMode.Append;
 				}
