@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Garvavan.Evvero.EBConnect.Tests
+{
+    /// <summary>
+    /// What a host program provides: EBConnect.ini beside the executable (the example's, pointing
+    /// at the stand-ins on 127.0.0.1) and the exe.config (tests/App.config).
+    /// </summary>
+    public sealed class Host : IDisposable
+    {
+        public const string ClientVersion = "TESTS0000000000001";
+
+        private readonly string iniPath = Path.Combine(Application.StartupPath, "EBConnect.ini");
+
+        public Host()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EBConnect.ini"), iniPath, true);
+        }
+
+        public static string NewPath(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ebconnect-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+
+        public static string[] ReadLines(string path)
+        {
+            return File.ReadAllLines(path, Encoding.GetEncoding(932));
+        }
+
+        public void Dispose()
+        {
+            File.Delete(iniPath);
+        }
+    }
+
+    [CollectionDefinition("host")]
+    public class HostCollection : ICollectionFixture<Host>
+    {
+    }
+}
