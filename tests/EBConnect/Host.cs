@@ -10,18 +10,26 @@ namespace Garvavan.Evvero.EBConnect.Tests
 {
     /// <summary>
     /// What a host program provides: EBConnect.ini beside the executable (the example's, pointing
-    /// at the stand-ins on 127.0.0.1) and the exe.config (tests/App.config).
+    /// at the stand-ins on 127.0.0.1) and the exe.config (tests/App.config); and the stand-ins,
+    /// started on the ports that EBConnect.ini names, each with a fresh copy of its data.
     /// </summary>
     public sealed class Host : IDisposable
     {
         public const string ClientVersion = "TESTS0000000000001";
+
+        public const int BankPort = 18080;
 
         private readonly string iniPath = Path.Combine(Application.StartupPath, "EBConnect.ini");
 
         public Host()
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EBConnect.ini"), iniPath, true);
+            string bankData = NewPath("bank-data.txt");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bank-data.txt"), bankData);
+            Bank = BankServer.Server.Start(BankPort, Path.GetDirectoryName(bankData));
         }
+
+        public BankServer.Server Bank { get; }
 
         public static string NewPath(string name)
         {
@@ -37,6 +45,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
 
         public void Dispose()
         {
+            Bank.Stop();
             File.Delete(iniPath);
         }
     }
