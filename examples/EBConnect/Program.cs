@@ -17,6 +17,8 @@ internal static class Program
     [STAThread]
     private static void Main(string[] args)
     {
+        // The certificate-enrolment classes that GetClientCert creates by ProgID (the stand-in here).
+        GC.KeepAlive(typeof(X509Enrollment.CX509Enrollment));
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         object api = null;
         string line;
@@ -72,13 +74,13 @@ internal static class Program
         bool block = parameters.Length > 0 && parameters[0].ParameterType == typeof(byte[]).MakeByRefType();
         if (block)
         {
-            arguments[0] = ShiftJis.GetBytes(words.Length > 0 ? words[0] : string.Empty);
+            arguments[0] = ShiftJis.GetBytes((words.Length > 0 ? words[0] : string.Empty).Replace("\\0", "\0"));
         }
         object result = method.Invoke(api, arguments);
         Console.WriteLine("return: " + result);
         if (block)
         {
-            Console.WriteLine("block: " + ShiftJis.GetString((byte[])arguments[0]));
+            Console.WriteLine("block: " + ShiftJis.GetString((byte[])arguments[0]).Replace("\0", "\\0"));
         }
     }
 }

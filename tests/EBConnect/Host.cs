@@ -18,6 +18,10 @@ namespace Garvavan.Evvero.EBConnect.Tests
         public const string ClientVersion = "TESTS0000000000001";
 
         public const int BankPort = 18080;
+        public const int CAPort = 18081;
+
+        /// <summary>The user the CA stand-in knows (users.txt): corporate ID, certificate ID, password.</summary>
+        public const string CorpId = "CORP00000001", CertId = "CERT0001", CertPass = "CERTPASS01";
 
         private readonly string iniPath = Path.Combine(Application.StartupPath, "EBConnect.ini");
 
@@ -27,6 +31,11 @@ namespace Garvavan.Evvero.EBConnect.Tests
             string bankData = NewPath("bank-data.txt");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bank-data.txt"), bankData);
             Bank = BankServer.Server.Start(BankPort, Path.GetDirectoryName(bankData));
+            string caFolder = Path.GetDirectoryName(NewPath("users.txt"));
+            File.WriteAllText(Path.Combine(caFolder, "users.txt"), CorpId + "\t" + CertId + "\t" + CertPass + "\n");
+            CAServer.Server.Start(CAPort, caFolder);
+            // The host loads the enrolment classes that CertEnrollmentManager creates by ProgID.
+            GC.KeepAlive(typeof(X509Enrollment.CX509Enrollment));
         }
 
         public BankServer.Server Bank { get; }
@@ -46,6 +55,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
         public void Dispose()
         {
             Bank.Stop();
+            CAServer.Server.Stop();
             File.Delete(iniPath);
         }
     }

@@ -541,7 +541,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 if (serialNo != null)
                 {
                     store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-                    store.Open(OpenFlags.MaxAllowed);
+                    store.Open(OpenFlags.ReadWrite);
                     X509Certificate2Enumerator e = store.Certificates.GetEnumerator();
                     while (e.MoveNext())
                     {
