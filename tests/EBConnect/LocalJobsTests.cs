@@ -52,6 +52,8 @@ namespace Garvavan.Evvero.EBConnect.Tests
             }
             finally
             {
+                // Unbind again: a bound serial that is not in the store warns at every start.
+                ca.ManageClientCert("1", "", "");
                 ca.Close();
             }
         }
