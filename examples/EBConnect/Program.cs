@@ -70,14 +70,14 @@ internal static class Program
         MethodInfo method = api.GetType().GetMethod(name);
         ParameterInfo[] parameters = method.GetParameters();
         object[] arguments = Enumerable.Range(0, parameters.Length)
-            .Select(i => i < words.Length ? (object)words[i] : Type.Missing).ToArray();
+            .Select(i => i >= words.Length ? Type.Missing : words[i].StartsWith("bytes:") ? ShiftJis.GetBytes(words[i].Substring(6)) : (object)words[i]).ToArray();
         bool block = parameters.Length > 0 && parameters[0].ParameterType == typeof(byte[]).MakeByRefType();
         if (block)
         {
             arguments[0] = ShiftJis.GetBytes((words.Length > 0 ? words[0] : string.Empty).Replace("\\0", "\0"));
         }
         object result = method.Invoke(api, arguments);
-        Console.WriteLine("return: " + result);
+        Console.WriteLine("return: " + (result is byte[] bytes ? Convert.ToBase64String(bytes) : result));
         if (block)
         {
             Console.WriteLine("block: " + ShiftJis.GetString((byte[])arguments[0]).Replace("\0", "\\0"));

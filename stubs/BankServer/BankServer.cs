@@ -684,7 +684,7 @@ namespace BankServer
                     if (bank.CenterCd != B("fileTransmitInput", "toCenterCd") || !bank.Menu.Contains(biz))
                         return Reply("201290", Z_CENTER, "ご契約のない伝送サービスです");
                     int.TryParse(V("fileTransmitInput", "recLength"), out int recLength);
-                    cur.Job = job = new Job { AcceptID = now.ToString("yyMMdd") + (++jobSeq).ToString("D6"), BizID = biz, RecLength = recLength > 0 ? recLength : 200,
+                    cur.Job = job = new Job { AcceptID = now.ToString("yyyyMMddHHmmss") + (++jobSeq).ToString("D6"), BizID = biz, RecLength = recLength > 0 ? recLength : 200,
                         Acc = accounts.First(a => a.Bank == bank && a.Key == centre[4]), Status = "受付" };
                     jobs[job.AcceptID] = job;
                     Node started = Expect(Reply("201210"), "201120");

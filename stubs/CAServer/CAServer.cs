@@ -9,6 +9,7 @@
 //                    written by whoever runs it (the CA's customer register);
 //   issued.txt       the certificates it issued; activations.txt, tokens.txt  the token steps.
 // A token shows, for a 2-D code, the number AuthNumber computes; a host plays the token with it.
+// For each 2-D code it issues to a known token serial it prints that number on its console.
 // Run: mono CAServer.exe <port> [stateFolder] [validityDays]
 using System;
 using System.Collections.Generic;
@@ -174,6 +175,13 @@ namespace CAServer
                 Dispatch(requestCd, request, reply);
             }
             Console.WriteLine("{0} {1}: {2}{3}", DateTime.Now.ToString("HH:mm:ss"), requestCd, reply["RETURN_CODE"], reply["DETAIL_CODE"]);
+            // For a 2-D code issued to a known token: the number that token shows, which the next step expects.
+            string serial = Item(request, "TOKEN_SERIAL_NUMBER") ?? Item(request, "TR_TOKEN_SERIAL_NUMBER");
+            foreach (KeyValuePair<string, string> code in reply.Where(item => serial != null && item.Key.EndsWith("_2D_CODE")))
+            {
+                Console.WriteLine("token {0} shows {1}", serial,
+                    AuthNumber(serial, Convert.FromBase64String(code.Value), code.Key == "TR_ACTIVATION1_2D_CODE" ? 12 : 8));
+            }
 
             var answer = new XElement("CONTENTS_AREA", contents.Attributes(),
                 reply.Select(item => new XElement(item.Key, item.Value)));

@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -21,16 +23,20 @@ namespace Garvavan.Evvero.EBConnect.Tests
         public const int CAPort = 18081;
 
         /// <summary>The user the CA stand-in knows (users.txt): corporate ID, certificate ID, password.</summary>
-        public const string CorpId = "CORP00000001", CertId = "CERT0001", CertPass = "CERTPASS01";
+        public const string CorpId = "CORP00000001", CertId = "CERT0001", CertPass = "CERTPASS0001";
 
         private readonly string iniPath = Path.Combine(Application.StartupPath, "EBConnect.ini");
 
+        private readonly string bankFolder;
+
         public Host()
         {
+            KeepConfigurationSystem();
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EBConnect.ini"), iniPath, true);
             string bankData = NewPath("bank-data.txt");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bank-data.txt"), bankData);
-            Bank = BankServer.Server.Start(BankPort, Path.GetDirectoryName(bankData));
+            bankFolder = Path.GetDirectoryName(bankData);
+            Bank = BankServer.Server.Start(BankPort, bankFolder);
             string caFolder = Path.GetDirectoryName(NewPath("users.txt"));
             File.WriteAllText(Path.Combine(caFolder, "users.txt"), CorpId + "\t" + CertId + "\t" + CertPass + "\n");
             CAServer.Server.Start(CAPort, caFolder);
@@ -38,7 +44,34 @@ namespace Garvavan.Evvero.EBConnect.Tests
             GC.KeepAlive(typeof(X509Enrollment.CX509Enrollment));
         }
 
-        public BankServer.Server Bank { get; }
+        public BankServer.Server Bank { get; private set; }
+
+        /// <summary>Runs the action while the bank stand-in is down (a network failure), then starts it again.</summary>
+        public void WithBankDown(Action action)
+        {
+            Bank.Stop();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Bank = BankServer.Server.Start(BankPort, bankFolder);
+            }
+        }
+
+        /// <summary>
+        /// Mono: the first SOAP call puts System.Web's configuration system in place, which does not read
+        /// this AppDomain's config file, so every EBConnectAPI / CAConnectAPI made after a bank call would
+        /// miss its sections. Let it take its place now (it does so once) and put the original back.
+        /// </summary>
+        private static void KeepConfigurationSystem()
+        {
+            FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object original = system.GetValue(null);
+            GC.KeepAlive(System.Web.Services.Configuration.WebServicesSection.Current);
+            system.SetValue(null, original);
+        }
 
         public static string NewPath(string name)
         {

@@ -153,7 +153,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Zengin
                                     if (grb != null)
                                     {
                                         // 処理状況
-                                        string resultMode = "55";
+                                        string resultMode = "54";
 
                                         // エラー有無
                                         string errorCd = "19";
