@@ -140,7 +140,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
         }
 
         /// <summary>Issues a certificate with none bound, so it is bound to the three content codes; its serial.</summary>
-        private static string Issue(CAConnectAPI ca)
+        internal static string Issue(CAConnectAPI ca)
         {
             ca.ManageClientCert("1", "", "");
             string result = Host.NewPath("certs.txt");
@@ -160,7 +160,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
             return new string(number.Select(c => (char)('0' + (c - '0' + 1) % 10)).ToArray());
         }
 
-        private static X509Certificate2 Find(string serial)
+        internal static X509Certificate2 Find(string serial)
         {
             X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadOnly);
@@ -175,7 +175,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
             }
         }
 
-        private static void Remove(X509Certificate2 cert)
+        internal static void Remove(X509Certificate2 cert)
         {
             if (cert == null)
             {
