@@ -20,8 +20,6 @@ namespace Garvavan.Evvero.EBConnect.Tests
     {
         private const string Notice = "接続環境について";
 
-        private static readonly string Ini = Path.Combine(Application.StartupPath, "EBConnect.ini");
-
         [Fact]
         [Trait("Category", "Display")]
         public void ExpiryCautionIsShownOncePerTimingAndNotOutsideTheCautionDays()
@@ -33,7 +31,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
             string far = WithCA(CAJobsTests.Issue);
             WithCA(ca => ca.ManageClientCert("1", "", "", near, far, far));
             // Without EBConnect.ini there is no test-mode notice beside the certificate screens.
-            File.Move(Ini, Ini + ".away");
+            File.Move(Host.Ini, Host.Ini + ".away");
             try
             {
                 EBConnectAPI eb = new EBConnectAPI();
@@ -54,7 +52,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
             }
             finally
             {
-                File.Move(Ini + ".away", Ini);
+                File.Move(Host.Ini + ".away", Host.Ini);
                 WithCA(ca => ca.ManageClientCert("1", "", ""));
                 CAJobsTests.Remove(CAJobsTests.Find(near));
                 CAJobsTests.Remove(CAJobsTests.Find(far));
@@ -71,10 +69,10 @@ namespace Garvavan.Evvero.EBConnect.Tests
             string proxyInfo = (string)typeof(EBConnectAPI).Assembly.GetType("Garvavan.Evvero.EBConnect.FileIO.FileEnvironments")
                 .GetProperty("DirData").GetValue(null) + "ProxyInfo.txt";
             File.Delete(proxyInfo);
-            string original = File.ReadAllText(Ini);
+            string original = File.ReadAllText(Host.Ini);
             IWebProxy proxy = WebRequest.DefaultWebProxy;
             // The bank stand-in as the proxy; Mono never proxies a loopback URL, so the bank is named otherwise.
-            File.WriteAllText(Ini, original.Replace("EB_URL=http://127.0.0.1:", "EB_URL=http://ebsrv.invalid:"));
+            File.WriteAllText(Host.Ini, original.Replace("EB_URL=http://127.0.0.1:", "EB_URL=http://ebsrv.invalid:"));
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Host.BankPort);
 
             try
@@ -91,7 +89,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
             }
             finally
             {
-                File.WriteAllText(Ini, original);
+                File.WriteAllText(Host.Ini, original);
                 WebRequest.DefaultWebProxy = proxy;
                 File.Delete(proxyInfo);
                 WithCA(ca => ca.ManageClientCert("1", "", ""));

@@ -315,14 +315,10 @@ namespace Garvavan.Evvero.EBConnect.Tests
 
             public Certificate()
             {
-                WithCA(ca =>
+                CAJobsTests.Run(ca =>
                 {
                     string list = Host.NewPath("certs.txt");
-                    ca.GetClientCert("1000", "FILETRANS", Host.CorpId, Host.CertId, Host.CertPass, "PHRASE01", "", list);
-                    while (ca.Online == 2)
-                    {
-                        Thread.Sleep(100);
-                    }
+                    CAJobsTests.Call(ca, () => ca.GetClientCert("1000", "FILETRANS", Host.CorpId, Host.CertId, Host.CertPass, "PHRASE01", "", list));
                     serial = Host.ReadLines(list).Last().Split('\t')[4];
                     ca.ManageClientCert("1", "", "", serial, serial, serial);
                 });
@@ -330,25 +326,11 @@ namespace Garvavan.Evvero.EBConnect.Tests
 
             public void Dispose()
             {
-                WithCA(ca => ca.ManageClientCert("1", "", ""));
+                CAJobsTests.Run(ca => ca.ManageClientCert("1", "", ""));
                 using (X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
                 {
                     store.Open(OpenFlags.ReadWrite);
                     store.RemoveRange(store.Certificates.Find(X509FindType.FindBySerialNumber, serial, false));
-                }
-            }
-
-            private static void WithCA(Action<CAConnectAPI> action)
-            {
-                CAConnectAPI ca = new CAConnectAPI();
-                try
-                {
-                    ca.ClientVersion = Host.ClientVersion;
-                    action(ca);
-                }
-                finally
-                {
-                    ca.Close();
                 }
             }
         }

@@ -25,14 +25,15 @@ namespace Garvavan.Evvero.EBConnect.Tests
         /// <summary>The user the CA stand-in knows (users.txt): corporate ID, certificate ID, password.</summary>
         public const string CorpId = "CORP00000001", CertId = "CERT0001", CertPass = "CERTPASS0001";
 
-        private readonly string iniPath = Path.Combine(Application.StartupPath, "EBConnect.ini");
+        /// <summary>EBConnect.ini beside the host program.</summary>
+        public static readonly string Ini = Path.Combine(Application.StartupPath, "EBConnect.ini");
 
         private readonly string bankFolder;
 
         public Host()
         {
             KeepConfigurationSystem();
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EBConnect.ini"), iniPath, true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EBConnect.ini"), Ini, true);
             string bankData = NewPath("bank-data.txt");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bank-data.txt"), bankData);
             bankFolder = Path.GetDirectoryName(bankData);
@@ -89,7 +90,7 @@ namespace Garvavan.Evvero.EBConnect.Tests
         {
             Bank.Stop();
             CAServer.Server.Stop();
-            File.Delete(iniPath);
+            File.Delete(Ini);
         }
     }
 
