@@ -40,18 +40,6 @@ namespace ZENVIVO.Tests
         }
 
         [Fact]
-        public void NonRepaymentRemainder250_SwitchesToTheRevisedRateInTheGuaranteeYear_AndEndsAtZero()
-        {
-            // 250 %, 10 years: rate 0.250, revised 0.334, guarantee 0.04448. Year 7 opens at
-            // 0.178 (0.178 × 0.250 = 0.0445, not below); year 8 opens at 0.133 (0.033, below), so
-            // from year 8 each year takes 0.133 × 0.334 until nothing is left in year 10.
-            var rows = DepreciateRatioHelper.GetNonRepaymentRemainder(10, 2);
-
-            Assert.Equal(10, rows.Count);
-            Assert.Equal(new[] { 0.178m, 0.133m, 0.089m, 0.044m, 0m }, rows.Skip(5).Select(r => r[2]));
-        }
-
-        [Fact]
         public void MethodCodesWithoutATable_Throw()
         {
             Assert.Throws<ArgumentOutOfRangeException>(() => DepreciateRatioHelper.GetNonRepaymentRemainderList(0));

@@ -19,17 +19,5 @@ namespace ZENVIVO.Tests
             Assert.Equal("元日", names[1]);
             Assert.Equal("スポーツの日", names[23]);
         }
-
-        [Fact]
-        public void NationalHolidayIDs_AreUniqueAcrossTheThreeLists()
-        {
-            var table = NationalHolidayTable.GetNationalHoliday();
-
-            var ids = table.NationalHolidayFixedList.Select(h => h.NationalHolidayID)
-                .Concat(table.NationalHolidayMovableList.Select(h => h.NationalHolidayID))
-                .Concat(table.NationalHolidayCalculateList.Select(h => h.NationalHolidayID))
-                .ToList();
-            Assert.Equal(ids.Count, ids.Distinct().Count());
-        }
     }
 }

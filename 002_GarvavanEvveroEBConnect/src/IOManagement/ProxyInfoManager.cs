@@ -104,8 +104,8 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
 
                 if (!File.Exists(FileEnvironments.DirData + F_NAME_PROXY_INFO))
                 {
-                   // A missing file is replaced with an initial record holding null access type
-                   // and method, so the load that follows has something to read on first start.
+                   // A missing file is replaced with an initial record holding a null user name
+                   // and password, so the load that follows has something to read on first start.
                    SaveToInitialFile();
                 }
                 //プロキシ情報ファイルから初期値の取得
@@ -447,7 +447,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
         {
             try
             {
-                // Null access type and null access method form the initial record written for a
+                // A null user name and a null password form the initial record written for a
                 // missing or unreadable file.
                 ProxyInfoFileData fileData = new ProxyInfoFileData(null, null);
                 // This runs without taking the mutex itself; from GetProxyFileData the mutex is

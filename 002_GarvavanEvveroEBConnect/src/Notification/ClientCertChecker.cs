@@ -119,7 +119,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                     throw new NotificationCanceledException();
                 }
 
-                // A new run may start only from Standby or after a normal end; an abnormal or
+                // A new run may start only from Ready or after a normal end; an abnormal or
                 // cancelled end blocks any further run.
                 if (NotificationStatus.Ready != status && NotificationStatus.NormalEnd != status) {
                     throw new NotifyingException();

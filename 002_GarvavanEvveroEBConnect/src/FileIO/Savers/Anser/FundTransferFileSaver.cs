@@ -186,7 +186,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                 bool isRequiredItemLength = Convert.ToBoolean(FundTransferFileInfo.ItemLengthRequired);
 
                 ItemEditFlags[] itemEditFlags = null;
-                // Any pattern other than Invalidate and the three handled here falls through the
+                // Any pattern other than None and the three handled here falls through the
                 // switch and leaves an all-None array (None being the default enum value), which
                 // is not the same as passing null.
                 if(FundTransferFileInfo.ItemEditPattern != ItemEditPattern.None)
