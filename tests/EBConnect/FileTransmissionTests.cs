@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -315,23 +314,13 @@ namespace Garvavan.Evvero.EBConnect.Tests
 
             public Certificate()
             {
-                CAJobsTests.Run(ca =>
-                {
-                    string list = Host.NewPath("certs.txt");
-                    CAJobsTests.Call(ca, () => ca.GetClientCert("1000", "FILETRANS", Host.CorpId, Host.CertId, Host.CertPass, "PHRASE01", "", list));
-                    serial = Host.ReadLines(list).Last().Split('\t')[4];
-                    ca.ManageClientCert("1", "", "", serial, serial, serial);
-                });
+                CAJobsTests.Run(ca => serial = CAJobsTests.Issue(ca));
             }
 
             public void Dispose()
             {
                 CAJobsTests.Run(ca => ca.ManageClientCert("1", "", ""));
-                using (X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
-                {
-                    store.Open(OpenFlags.ReadWrite);
-                    store.RemoveRange(store.Certificates.Find(X509FindType.FindBySerialNumber, serial, false));
-                }
+                CAJobsTests.Remove(CAJobsTests.Find(serial));
             }
         }
     }
