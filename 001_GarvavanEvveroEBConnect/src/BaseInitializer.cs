@@ -31,7 +31,7 @@ namespace Garvavan.Evvero.EBConnect
 		/// Exactly four comma-separated numbers of one or two digits, spaces allowed around each,
 		/// e.g. " 60, 30,14 ,3".
 		/// </summary>
-		private const string PATTERN_CAUTIONDATE = @"^([ ]*[\d]{1,2}[ ]*,){3}[ ]*[\d]{1,2}[ ]*$";
+		private const string PATTERN_CAUTIONDATE = @"^([ ]*[0-9]{1,2}[ ]*,){3}[ ]*[0-9]{1,2}[ ]*$";
 		private const int OS_VERSION_MAJOR_2000_XP = 5;
 		private const int OS_VERSION_MINOR_2000 = 0;
 		private const int OS_VERSION_MINOR_XP = 1;
