@@ -39,10 +39,14 @@ namespace X509Enrollment
         /// </summary>
         public object ExportPolicy { set { } }
 
-        /// <summary>X509KeyUsageFlags bits; they are the bits of the X.509 KeyUsage extension.</summary>
+        /// <summary>X509PrivateKeyUsageFlags: decrypt 0x1, signing 0x2, key agreement 0x4.</summary>
         public object KeyUsage { set { keyUsage = Convert.ToInt32(value); } }
 
-        internal int Usage => keyUsage;
+        /// <summary>The X.509 KeyUsage bits that the request asks for, one for each allowed use.</summary>
+        internal int Usage =>
+            ((keyUsage & 0x1) != 0 ? Org.BouncyCastle.Asn1.X509.KeyUsage.KeyEncipherment : 0)
+            | ((keyUsage & 0x2) != 0 ? Org.BouncyCastle.Asn1.X509.KeyUsage.DigitalSignature : 0)
+            | ((keyUsage & 0x4) != 0 ? Org.BouncyCastle.Asn1.X509.KeyUsage.KeyAgreement : 0);
 
         internal AsymmetricCipherKeyPair KeyPair
         {

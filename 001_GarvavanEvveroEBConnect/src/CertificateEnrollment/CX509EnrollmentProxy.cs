@@ -466,6 +466,14 @@ namespace Garvavan.Evvero.EBConnect.CertificateEnrollment
             XCN_NCRYPT_ALLOW_ARCHIVING_FLAG = 0x00000004,
             XCN_NCRYPT_ALLOW_PLAINTEXT_ARCHIVING_FLAG = 0x00000008
         }
+
+        private enum X509PrivateKeyUsageFlags : uint
+        {
+            XCN_NCRYPT_ALLOW_USAGES_NONE = 0x0,
+            XCN_NCRYPT_ALLOW_DECRYPT_FLAG = 0x1,
+            XCN_NCRYPT_ALLOW_SIGNING_FLAG = 0x2,
+            XCN_NCRYPT_ALLOW_KEY_AGREEMENT_FLAG = 0x4
+        }
         #endregion
 
         #region ¸‰®“oˆê‡—ñ‹—pƒƒ\ƒbƒh
@@ -500,8 +508,8 @@ namespace Garvavan.Evvero.EBConnect.CertificateEnrollment
             privateKey.Length = keyLength;
             // The generated private key is marked not exportable.
             privateKey.ExportPolicy = X509PrivateKeyExportFlags.XCN_NCRYPT_ALLOW_EXPORT_NONE;
-            // Combined usage is 0x80 | 0x20 = 0xA0: digital signature plus key encipherment.
-            privateKey.KeyUsage = X509KeyUsageFlags.XCN_CERT_DIGITAL_SIGNATURE_KEY_USAGE | X509KeyUsageFlags.XCN_CERT_KEY_ENCIPHERMENT_KEY_USAGE;
+            // Combined usage is 0x2 | 0x1 = 0x3: signing plus decryption.
+            privateKey.KeyUsage = X509PrivateKeyUsageFlags.XCN_NCRYPT_ALLOW_SIGNING_FLAG | X509PrivateKeyUsageFlags.XCN_NCRYPT_ALLOW_DECRYPT_FLAG;
 
             CX509CertificateRequestPkcs10Wrapper clientRequest = new CX509CertificateRequestPkcs10Wrapper();
             // User context places the key and later the certificate in the current user's store;
