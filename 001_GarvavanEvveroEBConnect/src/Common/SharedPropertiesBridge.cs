@@ -38,8 +38,8 @@ namespace Garvavan.Evvero.EBConnect.Common
         private SharedProperties syncProps;
 
         /// <summary>
-        /// Static, yet reassigned by every constructor, so instances created at different times may
-        /// lock on different objects.
+        /// Static and set only once, by the first constructor, so every instance locks on the same
+        /// object.
         /// </summary>
         private static object lockObject;
 
@@ -263,7 +263,7 @@ namespace Garvavan.Evvero.EBConnect.Common
             syncAsyncProps = new SharedProperties(SharedFlags.SyncAsync, exProps, bridgeData);
             syncProps = new SharedProperties(SharedFlags.Sync, exProps, bridgeData);
             
-            lockObject = new object();
+            System.Threading.Interlocked.CompareExchange(ref lockObject, new object(), null);
         }
 
         #endregion
