@@ -139,7 +139,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 // A named mutex serialises writers of the settings file across processes. If this
                 // thread created the mutex it already owns it and does not wait.
                 bool mutexWaitFlg = false;
-                using (Mutex mutexObj = new Mutex(false, EBCONNECT_CLIENT_CERT_UPDATE_FLG, out mutexWaitFlg))
+                using (Mutex mutexObj = new Mutex(true, EBCONNECT_CLIENT_CERT_UPDATE_FLG, out mutexWaitFlg))
                 {
                     if (!mutexWaitFlg)
                     {
@@ -152,7 +152,14 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                             throw new UnauthorizedCertConfigException();
                         }
                     }
-                    SaveToClientCertFile(fileData);
+                    try
+                    {
+                        SaveToClientCertFile(fileData);
+                    }
+                    finally
+                    {
+                        mutexObj.ReleaseMutex();
+                    }
                 }
             }
             catch (InternalFileAccessException e)
@@ -760,7 +767,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
             {
                 // クライアント証明書設定ファイル更新排他
                 bool mutexWaitFlg = false;
-                using (Mutex mutexObj = new Mutex(false, EBCONNECT_CLIENT_CERT_UPDATE_FLG, out mutexWaitFlg))
+                using (Mutex mutexObj = new Mutex(true, EBCONNECT_CLIENT_CERT_UPDATE_FLG, out mutexWaitFlg))
                 {
                     if (!mutexWaitFlg)
                     {
@@ -771,6 +778,8 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         }
                     }
 
+                    try
+                    {
                     ClientCertFileInfo info = new ClientCertFileInfo();
                     info.FileType = "02010003";
                     info.FilePath = FileEnvironments.DirData + F_NAME_CLIENT_CERT_CONFIG;
@@ -822,6 +831,11 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                             default:
                                 throw e;
                         }
+                    }
+                    }
+                    finally
+                    {
+                        mutexObj.ReleaseMutex();
                     }
                 }
             }
