@@ -192,10 +192,10 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                             if ("ZENGIN_INTERVAL_MAX".Equals(zenginIntervalKey))
                             {
                                 // MAX is compared with DEFAULT, which is parsed again here. This
-                                // throws when DEFAULT is missing or not numeric, because the
-                                // checks above skip missing keys.
-                                Int32 zenginIntervalDef = Int32.Parse(mode["ZENGIN_INTERVAL_DEFAULT"]);
-                                result = zenginIntervalVal > zenginIntervalDef;
+                                // fails validation when DEFAULT is missing or not numeric, because
+                                // the checks above skip missing keys.
+                                Int32 zenginIntervalDef;
+                                result = Int32.TryParse(mode["ZENGIN_INTERVAL_DEFAULT"], out zenginIntervalDef) && zenginIntervalVal > zenginIntervalDef;
                             }
                             // 0以下の数値は不可
                             else
