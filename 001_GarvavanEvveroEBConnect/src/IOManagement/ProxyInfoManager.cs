@@ -109,7 +109,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 bool mutexAquired = false;
                 // The same named mutex is taken in GetProxyFileData, so a save in one process
                 // cannot interleave with a load in any other process on the machine.
-                using (Mutex m = new Mutex(false,
+                using (Mutex m = new Mutex(true,
                     EBCONNECT_PROXY_UPDATE_FLG,
                     out mutexAquired))
                 {
@@ -127,8 +127,15 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         }
                     }
 
-                    // 代理サーバ設定ファイルに保存。
-                    SaveToProxyInfoFile(fileData);
+                    try
+                    {
+                        // 代理サーバ設定ファイルに保存。
+                        SaveToProxyInfoFile(fileData);
+                    }
+                    finally
+                    {
+                        m.ReleaseMutex();
+                    }
                 }
             }
             catch (UnauthorizedProxyInfoException upe)
@@ -226,7 +233,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                     mutexAquired = false;
                     // Loading takes the same named mutex as SaveToFile, so it never reads a
                     // half-written file from another process.
-                    using (Mutex m = new Mutex(false,
+                    using (Mutex m = new Mutex(true,
                         EBCONNECT_PROXY_UPDATE_FLG,
                         out mutexAquired))
                     {
@@ -241,6 +248,8 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                                 throw new UnauthorizedProxyInfoException();
                             }
                         }
+                        try
+                        {
                         // 代理サーバ設定ファイル情報
                         ProxyInfoFileInfo fileInfo
                             = new ProxyInfoFileInfo();
@@ -325,6 +334,11 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                             // Even after a successful reset this throws, so the caller sees the
                             // load failure and never gets default data silently.
                             throw aelist.Current;
+                        }
+                        }
+                        finally
+                        {
+                            m.ReleaseMutex();
                         }
                     }
                 }
