@@ -188,7 +188,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
             {
                 // ミューテックスの取得を準備。
                 bool mutexAquired = false;
-                using (Mutex m = new Mutex(false,
+                using (Mutex m = new Mutex(true,
                     EBCONNECT_URI_UPDATE_FLG,
                     out mutexAquired))
                 {
@@ -204,8 +204,15 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         }
                     }
 
-                    // URI設定ファイルに保存。
-                    SaveToUriConfigFile(fileData);
+                    try
+                    {
+                        // URI設定ファイルに保存。
+                        SaveToUriConfigFile(fileData);
+                    }
+                    finally
+                    {
+                        m.ReleaseMutex();
+                    }
                 }
             }
             catch (UnauthorizedUriConfigException uce)
@@ -445,7 +452,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                     mutexAquired = false;
                     // This named mutex is separate from the proxy settings mutex, so URI and proxy
                     // files are locked independently.
-                    using (Mutex m = new Mutex(false,
+                    using (Mutex m = new Mutex(true,
                         EBCONNECT_URI_UPDATE_FLG,
                         out mutexAquired))
                     {
@@ -460,6 +467,8 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                                 throw new UnauthorizedUriConfigException();
                             }
                         }
+                        try
+                        {
                         UriFileInfo fileInfo = new UriFileInfo();
                         // URI設定ファイル-ファイル区分
                         fileInfo.FileType = "02010002";
@@ -538,6 +547,11 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                             // Throwing here, even after a successful reset, leaves uriList
                             // unchanged for this call.
                             throw aelist.Current;
+                        }
+                        }
+                        finally
+                        {
+                            m.ReleaseMutex();
                         }
                     }
                 }
