@@ -138,7 +138,12 @@ namespace Garvavan.Evvero.EBConnect.Notification
             {
                 Thread.Sleep(CANCEL_WAITING_TIME);
 
-                foreach (Form form in formList)
+                Form[] forms;
+                lock (formList)
+                {
+                    forms = formList.ToArray();
+                }
+                foreach (Form form in forms)
                 {
                     if (form.Visible)
                     {
@@ -450,7 +455,10 @@ namespace Garvavan.Evvero.EBConnect.Notification
                 {
                     try
                     {
-                        formList.Add(form);
+                        lock (formList)
+                        {
+                            formList.Add(form);
+                        }
 
                         Application.ThreadException += OnThreadException;
 
@@ -527,11 +535,14 @@ namespace Garvavan.Evvero.EBConnect.Notification
         {
             // Writes to every position whose serial matches, so duplicate entries receive the same
             // value.
-            for (int i = 0; i < certDataList.Length; i++)
+            lock (nextCautionDaysIndexes)
             {
-                if (string.Equals(serialNo, certDataList[i].SerialNo))
+                for (int i = 0; i < certDataList.Length; i++)
                 {
-                    nextCautionDaysIndexes[i] = nextCautionDaysIndex;
+                    if (string.Equals(serialNo, certDataList[i].SerialNo))
+                    {
+                        nextCautionDaysIndexes[i] = nextCautionDaysIndex;
+                    }
                 }
             }
         }
