@@ -75,9 +75,12 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                     // any box shown over it; a form already disposing or disposed is skipped.
                     foreach (Form form in this.formList) {
                         if (!form.Disposing && !form.IsDisposed) {
-                            form.Invoke(new MethodInvoker(delegate() {
-                                form.Dispose();
-                            }));
+                            try {
+                                form.Invoke(new MethodInvoker(delegate() {
+                                    form.Dispose();
+                                }));
+                            } catch (InvalidOperationException) {
+                            }
                         }
                     }
 
@@ -167,7 +170,9 @@ namespace Garvavan.Evvero.EBConnect.Notification {
             // formList so that CancelNotify can dispose it.
             Form form = new Form();
             form.TopMost = true;
-            this.formList.Add(form);
+            lock (lockObj) {
+                this.formList.Add(form);
+            }
             return form;
         }
     }
