@@ -42,7 +42,7 @@ namespace Garvavan.Evvero.EBConnect
         /// Requires exactly four comma-separated numbers of one or two digits, spaces allowed
         /// around each, e.g. " 60, 30,14 , 3"; anything else leaves the defaults in place.
         /// </summary>
-        private const string PATTERN_CAUTIONDATE = @"^([ ]*[\d]{1,2}[ ]*,){3}[ ]*[\d]{1,2}[ ]*$";
+        private const string PATTERN_CAUTIONDATE = @"^([ ]*[0-9]{1,2}[ ]*,){3}[ ]*[0-9]{1,2}[ ]*$";
 
         private const int OS_VERSION_MAJOR_2000_XP = 5;
         private const int OS_VERSION_MINOR_2000 = 0;
