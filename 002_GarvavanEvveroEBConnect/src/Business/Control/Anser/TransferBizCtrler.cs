@@ -220,9 +220,8 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser {
                                 context.IsContinuable = false;
                                 break;
                             // "100292" rewrites the saved confirmation file unchanged. The 2D code
-                            // is decoded last, after IsContinuable is cleared; an empty or missing
-                            // code makes this line throw, and the error then goes through the
-                            // outer handlers.
+                            // is decoded last, after IsContinuable is cleared, and only when the
+                            // response carries one; otherwise TrAuth2dCode is left untouched.
                             case "100292":
                                 FundTransferFileData savedFileData = (FundTransferFileData)context.LastOutputFileData;
                                 WriteTemporary(properties, "01021003", savedFileData);
@@ -231,7 +230,10 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Anser {
                                 bizResult = new AnserBizResult(response.com.resultCd, response.com.comInfo, anserInfo,
                                     reasonCd, response.com.telegramCd, context.IsTemporarySaved, "ErrorContinuable");
                                 context.IsContinuable = false;
-                                properties.External.TrAuth2dCode = Convert.FromBase64String(response.transferConfirm.trAuth2dCode);
+                                if (response.transferConfirm != null &&
+                                    !string.IsNullOrEmpty(response.transferConfirm.trAuth2dCode)) {
+                                    properties.External.TrAuth2dCode = Convert.FromBase64String(response.transferConfirm.trAuth2dCode);
+                                }
                                 break;
                             // "100290" is a non-continuable error. Once the final check request
                             // has been sent, the result is reported as "00000000" and the center's
