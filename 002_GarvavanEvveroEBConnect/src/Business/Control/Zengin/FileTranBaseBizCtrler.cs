@@ -189,6 +189,7 @@ namespace Garvavan.Evvero.EBConnect.Business.Control.Zengin
 				// Writes the default code back into the response itself, so later readers of the
 				// response see it too.
 				response.fileTransmitResult.orgResultCd = "16000008";
+				log_appResultCd = response.fileTransmitResult.orgResultCd;
 			}
 
 			// A result of "19" overrides all earlier choices and logs the service message with its
