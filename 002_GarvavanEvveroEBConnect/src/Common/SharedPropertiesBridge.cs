@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 
 namespace Garvavan.Evvero.EBConnect.Common
 {
@@ -82,9 +83,8 @@ namespace Garvavan.Evvero.EBConnect.Common
                 SharedFlags.SyncAsync, exProps, bridgeData);
             this.syncProps = new SharedProperties(
                 SharedFlags.Sync, exProps, bridgeData);
-            // Assigned on every construction, so the lock in use is the one from the most recent
-            // bridge.
-            lockObject = new object();
+            // Assigned only by the first construction, so every bridge uses the same lock.
+            Interlocked.CompareExchange(ref lockObject, new object(), null);
         }
 
         /// <summary>
