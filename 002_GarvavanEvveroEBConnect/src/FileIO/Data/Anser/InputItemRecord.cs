@@ -20,8 +20,8 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Data.Anser
         private string protection;
 
         /// <summary>
-        /// listId and protection are accepted as parameters, but the stored ListId and Protection
-        /// values are always null.
+        /// listId and protection are accepted as parameters and stored as the ListId and Protection
+        /// values.
         /// </summary>
         public InputItemRecord(string recordType, 
                                string itemName, 
@@ -38,8 +38,8 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Data.Anser
             this.itemAttribute = itemAttribute;
             this.minLength = minLength;
             this.maxLength = maxLength;
-            this.listId = null;
-            this.protection = null;
+            this.listId = listId;
+            this.protection = protection;
         }
 
         public string RecordType
