@@ -34,16 +34,14 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Data.Anser
 			String	level				// サービス階層
 		)
 		{
-			// Only record type, name, code and level are kept from the arguments.
+			// All arguments are kept as given.
 			this.recordType		= recordType;			// レコード区分
 			this.serviceName	= serviceName;			// サービス名
 			this.serviceCd		= serviceCd;			// サービスコード
-			// Sub-code, class, customer-code and password flags are always set to null here,
-			// whatever is passed, so their getters always return null.
-			this.serviceSubCd	= null;					// サービスサブコード
-			this.serviceClass	= null;					// サービス分類
-			this.customerCdNeeds= null;					// 顧客コード要否
-			this.pwdNeeds		= null;					// パスワード要否
+			this.serviceSubCd	= serviceSubCd;			// サービスサブコード
+			this.serviceClass	= serviceClass;			// サービス分類
+			this.customerCdNeeds= customerCdNeeds;		// 顧客コード要否
+			this.pwdNeeds		= pwdNeeds;				// パスワード要否
 			this.level			= level;				// サービス階層
 		}
 
