@@ -67,6 +67,22 @@ namespace Garvavan.Evvero.EBConnect.Tests
             Assert.Equal(new[] { "1112223\t500000", "1112224\t1000000" }, rows.Select(r => r.Split('\t')).Select(f => f[10] + "\t" + f[15]));
         }
 
+        /// <summary>EBConnect.ini's heading may stand between blanks; its test-mode addresses still apply.</summary>
+        [Fact]
+        public void BalanceReadsAnIndentedModeHeading()
+        {
+            string original = File.ReadAllText(Host.Ini);
+            File.WriteAllText(Host.Ini, original.Replace("[MODE]", "  [MODE]\t"));
+            try
+            {
+                Assert.Equal(2, Session.Run(Session.Open("0002", "1000", "880012345", "2468"), (eb, path) => eb.Execute(path)).Length);
+            }
+            finally
+            {
+                File.WriteAllText(Host.Ini, original);
+            }
+        }
+
         [Fact]
         public void DetailsWritesTheRowsOfTheRange()
         {

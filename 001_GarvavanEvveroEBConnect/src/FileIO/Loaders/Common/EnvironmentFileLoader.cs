@@ -53,13 +53,12 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Common
 						{
 							string lineString = sr.ReadLine();
 
-							// Section headers such as "[mode]" are uppercased, so the lookup for
-							// "[MODE]" ignores case. Surrounding spaces or tabs stay and stop an
-							// exact match.
+							// Section headers such as " [mode]" are uppercased and trimmed, so the
+							// lookup for "[MODE]" ignores case and surrounding spaces or tabs.
 							if(Regex.IsMatch(lineString, PATTERN_BLOCK_INFO))
 							{
 								// ブロック情報の行は大文字化
-								lineString = lineString.ToUpper();
+								lineString = lineString.ToUpper().Trim();
 								// ブロック情報の行番号登録
 								modeBlockRow = fileLineRead.Count;
 								blockRow.Add(fileLineRead.Count);

@@ -61,7 +61,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Common
 							{
 								// Only heading lines are upper-cased, so "[mode]" is found as
 								// BLOCK_MODE; the keys below are still case-sensitive.
-								line = line.ToUpper();
+								line = line.ToUpper().Trim();
 								// Ends up holding the start of the last heading in the file.
 								booleanModeTop = fileContents.Count;
 								blockTopIndexes.Add(fileContents.Count);
