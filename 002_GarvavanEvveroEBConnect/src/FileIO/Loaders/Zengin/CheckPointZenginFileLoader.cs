@@ -120,6 +120,16 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 							arrByteItem = CreateRecordItemArray(byteTemp); 
 							readList.Add(arrByteItem);
 						}
+						// 最終行の後に改行が無い場合
+						else if ((startIndex - 1) < ms.Length)
+						{
+							ms.Position = (startIndex - 1);
+							byteTemp = new byte[ms.Length - ms.Position];
+							ms.Read(byteTemp, 0, byteTemp.Length);
+
+							arrByteItem = CreateRecordItemArray(byteTemp); 
+							readList.Add(arrByteItem);
+						}
 
 						ArrayList zenginList = new ArrayList();
 
