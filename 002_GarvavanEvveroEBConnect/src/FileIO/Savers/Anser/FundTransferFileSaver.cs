@@ -86,7 +86,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
             ItemEditFlags.StringEmpty,
             ItemEditFlags.StringEmpty,
             ItemEditFlags.StringEmpty,
-            ItemEditFlags.None ,
+            ItemEditFlags.StringEmpty,
             ItemEditFlags.None ,
             ItemEditFlags.None ,
             ItemEditFlags.None ,
