@@ -254,8 +254,10 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers
 								Array.Copy(bytes, 0, newBytes, 0, newBytes.Length);
 
 								// A cut in the middle of a two byte character leaves a half byte,
-								// which decodes as a substitute character.
-								item = CommonConstants.ENCODING_SHIFT_JIS.GetString(newBytes);
+								// which the decoder holds back, so the half character is dropped.
+								Decoder decoder = CommonConstants.ENCODING_SHIFT_JIS.GetDecoder();
+								char[] newChars = new char[newBytes.Length];
+								item = new string(newChars, 0, decoder.GetChars(newBytes, 0, newBytes.Length, newChars, 0));
 							}
 						}
 						// Null items stay null. string.Join then writes them as empty strings.

@@ -206,7 +206,10 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers
 							// カット
 							byte[] disByte = new byte[cutLen];
 							Array.Copy(srcByte, disByte, disByte.Length);
-							item = CommonConstants.ENCODING_SHIFT_JIS.GetString(disByte);
+							Decoder decoder = CommonConstants.ENCODING_SHIFT_JIS.GetDecoder();
+							char[] disChars = new char[disByte.Length];
+							int charLen = decoder.GetChars(disByte, 0, disByte.Length, disChars, 0);
+							item = new string(disChars, 0, charLen);
 						}
 					}
 					itemList[i] = item;
