@@ -241,23 +241,26 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 // request and issue work.
                 using (Mutex mutex = new Mutex(false, EBCONNECT_CLIENT_CERT_UPDATE_FLG, out mutexFlg))
                 {
-                    // When this call created the mutex with initiallyOwned false, mutexFlg is true
-                    // but ownership is not taken; WaitOne runs only when the mutex already
-                    // existed.
+                    // Ownership is taken with WaitOne whether or not this call created the mutex,
+                    // and is released once the file has been saved.
+                    // After 60000 ms without the lock the save is abandoned with
+                    // UnauthorizedCertConfigException, which the general catch below then
+                    // wraps as FatalApplicationException.
+                    mutexFlg = mutex.WaitOne(TIME_OUT);
                     if (mutexFlg == false)
                     {
-                        // After 60000 ms without the lock the save is abandoned with
-                        // UnauthorizedCertConfigException, which the general catch below then
-                        // wraps as FatalApplicationException.
-                        mutexFlg = mutex.WaitOne(TIME_OUT);
-                        if (mutexFlg == false)
-                        {
-                            throw new UnauthorizedCertConfigException();
-                        }
+                        throw new UnauthorizedCertConfigException();
                     }
 
-                    // ファイルの保存処理
-                    SaveToClientCertFile(fileData);
+                    try
+                    {
+                        // ファイルの保存処理
+                        SaveToClientCertFile(fileData);
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                 }
             }
             catch (InternalFileAccessException ex)
@@ -758,15 +761,14 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 // is only partly written.
                 using (Mutex mutex = new Mutex(false, EBCONNECT_CLIENT_CERT_UPDATE_FLG, out mutexFlg))
                 {
+                    mutexFlg = mutex.WaitOne(TIME_OUT);
                     if (mutexFlg == false)
                     {
-                        mutexFlg = mutex.WaitOne(TIME_OUT);
-                        if (mutexFlg == false)
-                        {
-                            throw new UnauthorizedCertConfigException();
-                        }
+                        throw new UnauthorizedCertConfigException();
                     }
 
+                    try
+                    {
                     // ファイル読み込み処理
                     ClientCertFileInfo fileInfo = new ClientCertFileInfo();
                     fileInfo.FileType = "02010003";
@@ -814,6 +816,11 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         // Other FileIOException codes are rethrown and mapped by the outer
                         // handlers below.
                         throw ex;
+                    }
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
                     }
                 }
             }
