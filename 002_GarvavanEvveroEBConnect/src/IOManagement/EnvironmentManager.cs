@@ -219,8 +219,8 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                                 if ("ZENGIN_INTERVAL_MAX".Equals(key))
                                 {
                                     // 最大値は設定値より大きい値
-                                    int defaultVal = int.Parse(modeSettings["ZENGIN_INTERVAL_DEFAULT"]);
-                                    result = (intVal > defaultVal);
+                                    string defaultStr = modeSettings["ZENGIN_INTERVAL_DEFAULT"];
+                                    result = (defaultStr != null) && (intVal > int.Parse(defaultStr));
                                 }
                                 else
                                 {
