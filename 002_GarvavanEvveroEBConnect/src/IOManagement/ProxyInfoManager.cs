@@ -149,7 +149,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 // The named mutex is shared by every process on the machine under this name, and
                 // the same name guards the read in GetProxyFileData, so a read and a save are
                 // never interleaved across processes.
-                using (Mutex mutex = new Mutex(initiallyOwned: false, name: EBCONNECT_PROXY_UPDATE_FLG, createdNew: out createdNew))
+                using (Mutex mutex = new Mutex(initiallyOwned: true, name: EBCONNECT_PROXY_UPDATE_FLG, createdNew: out createdNew))
                 {
                     // When this call created the mutex no other process held it, so the wait is
                     // skipped and the save goes ahead at once.
@@ -167,7 +167,14 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         }
                     }
                     //プロキシ情報ファイルに保存する。(ロック確保時間が許容限界属性情報ファイルにプロキシ情報を登録します。)
-                    SaveToProxyInfoFile(fileData);
+                    try
+                    {
+                        SaveToProxyInfoFile(fileData);
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                 }
             }
             catch (UnauthorizedProxyInfoException e)
@@ -277,7 +284,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                 bool createdNew = false;
                 // Same machine-wide mutex and 60000 millisecond limit as SaveToFile, so a read
                 // waits for a save in progress in another process.
-                using (Mutex mutex = new Mutex(initiallyOwned: false, name: EBCONNECT_PROXY_UPDATE_FLG, createdNew: out createdNew))
+                using (Mutex mutex = new Mutex(initiallyOwned: true, name: EBCONNECT_PROXY_UPDATE_FLG, createdNew: out createdNew))
                 {
                     if (!createdNew)
                     {
@@ -288,6 +295,8 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         }
                     }
 
+                    try
+                    {
                     ProxyInfoFileInfo fileInfo = new ProxyInfoFileInfo();
                     // The same file type code is used when saving, and it travels with any
                     // FileIOException raised for this file.
@@ -333,6 +342,11 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                                 // be mapped by type.
                                 throw e;
                         }
+                    }
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
                     }
 
                     
