@@ -912,7 +912,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                     destStr = dataFolderName.Substring(i, 1);
                     string upperDestStr = destStr.ToUpper();
                     // The lookup uses the upper-case form, so 'a' and 'A' give the same result; a
-                    // character not in the 36 symbols is copied unchanged in its original case.
+                    // character not in the 36 symbols is mapped to a symbol from its character code.
                     int destStrIndex = Array.IndexOf(strbs, upperDestStr);
                     if (0 <= destStrIndex)
                     {
@@ -922,6 +922,10 @@ namespace Garvavan.Evvero.EBConnect.IOManagement
                         // defStr symbol of value 10 give (30 + 10) % 36 = 4, the symbol "4".
                         int destStrOrigIndex = (destStrIndex + defStrIndex) % strbs.Length;
                         destStr = strbs[destStrOrigIndex];
+                    }
+                    else
+                    {
+                        destStr = strbs[(destStr[0] + Array.IndexOf(strbs, defStr[i])) % strbs.Length];
                     }
                 }
                 else
