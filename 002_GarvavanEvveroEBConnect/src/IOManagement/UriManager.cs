@@ -108,7 +108,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement {
                 bool createdNew = false;
                 // The named mutex is shared by every process using this name, so reads and writes
                 // of the settings file never overlap across instances.
-                using (Mutex mutex = new Mutex(false, EBCONNECT_URI_UPDATE_FLG, out createdNew)) {
+                using (Mutex mutex = new Mutex(true, EBCONNECT_URI_UPDATE_FLG, out createdNew)) {
                     if (!createdNew) {
                         // If another holder keeps the mutex for 60000 ms (one minute), the save
                         // gives up with an exception that allows a retry.
@@ -118,7 +118,11 @@ namespace Garvavan.Evvero.EBConnect.IOManagement {
                             throw new UnauthorizedUriConfigException();
                         }
                     }
-                    SaveToUriConfigFile(fileData);
+                    try {
+                        SaveToUriConfigFile(fileData);
+                    } finally {
+                        mutex.ReleaseMutex();
+                    }
                 }
             } catch (UnauthorizedUriConfigException ex) {
                 throw ex;
@@ -302,7 +306,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement {
                 bool createdNew = false;
                 // Holds the same named mutex as SaveToFile, so a read never sees a half-written
                 // file.
-                using (Mutex mutex = new Mutex(false, EBCONNECT_URI_UPDATE_FLG, out createdNew)) {
+                using (Mutex mutex = new Mutex(true, EBCONNECT_URI_UPDATE_FLG, out createdNew)) {
                     if (!createdNew) {
                         createdNew = mutex.WaitOne(TIME_OUT, false);
                         if (!createdNew) {
@@ -311,6 +315,7 @@ namespace Garvavan.Evvero.EBConnect.IOManagement {
                         }
                     }
 
+                    try {
                     // UriInfo ファイル情報(復号化指定)
                     Garvavan.Evvero.EBConnect.FileIO.Info.Common.UriFileInfo uriConfigInfo = new Garvavan.Evvero.EBConnect.FileIO.Info.Common.UriFileInfo();
                     // The file-type code and path must match those in SaveToUriConfigFile, or a
@@ -348,6 +353,9 @@ namespace Garvavan.Evvero.EBConnect.IOManagement {
                                 // ファイル読込みエラー
                                 throw ex;
                         }
+                    }
+                    } finally {
+                        mutex.ReleaseMutex();
                     }
                 }
 
