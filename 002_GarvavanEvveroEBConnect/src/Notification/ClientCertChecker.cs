@@ -152,7 +152,11 @@ namespace Garvavan.Evvero.EBConnect.Notification {
         private void CancelCheckExpiryDate() {
             if (NotificationCancelStatus.Canceled != this.cancelStatus) {
                 Thread.Sleep(CANCEL_WAITING_TIME);
-                foreach (System.Windows.Forms.Form form in formList) {
+                System.Windows.Forms.Form[] forms;
+                lock (formList) {
+                    forms = formList.ToArray();
+                }
+                foreach (System.Windows.Forms.Form form in forms) {
                     if (form.Visible) {
                         // Each form runs on its own UI thread, so Close has to be marshalled with
                         // Invoke.
@@ -372,7 +376,9 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                 try {
                     try {
                         // formListに追加
-                        formList.Add(form);
+                        lock (formList) {
+                            formList.Add(form);
+                        }
 
                         // Adds a handler on every dialog; handlers are never removed.
                         System.Windows.Forms.Application.ThreadException += new ThreadExceptionEventHandler(OnThreadException);
@@ -424,11 +430,13 @@ namespace Garvavan.Evvero.EBConnect.Notification {
 
 
         private void SetNextCautionDaysIndexes(string serialNo, short nextCautionDaysIndex) {
-            for (int i = 0; i < certDataList.Length; ++i) {
-                // string.Equals treats two nulls as equal, so the null-serial marking at start
-                // matches entries whose serial is null.
-                if (string.Equals(serialNo, certDataList[i].SerialNo)) {
-                    nextCautionDaysIndexes[i] = nextCautionDaysIndex;
+            lock (nextCautionDaysIndexes) {
+                for (int i = 0; i < certDataList.Length; ++i) {
+                    // string.Equals treats two nulls as equal, so the null-serial marking at start
+                    // matches entries whose serial is null.
+                    if (string.Equals(serialNo, certDataList[i].SerialNo)) {
+                        nextCautionDaysIndexes[i] = nextCautionDaysIndex;
+                    }
                 }
             }
         }
