@@ -86,7 +86,13 @@ namespace Garvavan.Evvero.EBConnect.Notification
                             MethodInvoker disposeMethodInvoker = () => form.Dispose();
                             // Dispose is marshalled to the thread that created the form. Invoke
                             // blocks until that thread's message loop runs it.
-                            form.Invoke(disposeMethodInvoker);
+                            try
+                            {
+                                form.Invoke(disposeMethodInvoker);
+                            }
+                            catch (System.InvalidOperationException)
+                            {
+                            }
                         }
                     }
 
@@ -197,7 +203,10 @@ namespace Garvavan.Evvero.EBConnect.Notification
 
             // Registered so that CancelNotify can dispose the owner form and close its message
             // box.
-            formList.Add(ownerForm);
+            lock (lockObj)
+            {
+                formList.Add(ownerForm);
+            }
 
             return ownerForm;
         }
