@@ -129,6 +129,7 @@ namespace Garvavan.Evvero.EBConnect.Utilities
                     break;
             }
 
+            day = Math.Min(day, DateTime.DaysInMonth(year, month));
             DateTime dst = new DateTime(year, month, day, hour, minute, second, millisecond);
             return dst;
         }
