@@ -319,8 +319,8 @@ namespace Garvavan.Evvero.EBConnect.Notification {
             int nextCautionDaysIndex = certData.MessageOutputTiming - 1;
             if (expirySpanDays <= cautionDays[nextCautionDaysIndex]) {
                 int cautionDaysIndex = nextCautionDaysIndex;
-                // Moves to the deepest stage whose day count still covers the remaining days, e.g.
-                // days {30,14,7} with 10 days left from stage 1 stops at index 1 (14).
+                // Finds the first later stage whose day count is below the remaining days, e.g.
+                // days {30,14,7} with 10 days left from stage 1 stops at index 2 (7).
                 for (int buf = nextCautionDaysIndex; buf < cautionDays.Length - 1; ++buf) {
                     cautionDaysIndex = buf + 1;
                     if (cautionDays[cautionDaysIndex] < expirySpanDays) {
@@ -328,11 +328,11 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                     }
                 }
 
-                bool isLast = true;
-                // isLast is true only when the remaining days fall below even the last threshold
-                // reached.
+                bool cautionCheckVisibility = true;
+                // No later stage is below the remaining days, so there is nothing to defer to and
+                // the checkbox is hidden.
                 if (expirySpanDays <= cautionDays[cautionDaysIndex]) {
-                    isLast = false;
+                    cautionCheckVisibility = false;
                 }
 
                 string[] contentNames = GetBindContentNames(certData.SerialNo);
@@ -343,7 +343,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                     contentNames = null;
                 }
 
-                ClientCertExpiryDateCaution cautionForm = new ClientCertExpiryDateCaution(certData.SerialNo, contentNames, certData.ServiceValidityPeriod, cautionDaysIndex, cautionDays[cautionDaysIndex], isLast);
+                ClientCertExpiryDateCaution cautionForm = new ClientCertExpiryDateCaution(certData.SerialNo, contentNames, certData.ServiceValidityPeriod, cautionDaysIndex, cautionDays[cautionDaysIndex], cautionCheckVisibility);
                 this.ShowDialogCaution(cautionForm);
 
                 isExpiryDateCaution = true;
