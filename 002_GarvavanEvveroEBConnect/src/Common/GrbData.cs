@@ -470,35 +470,35 @@ namespace Garvavan.Evvero.EBConnect.Common
             // fields.
             if (statusAction != null)
             {
-                SetBlockPart(statusAction, BLK_STATUS_ACTION_ST_IDX, 1);
+                SetBlockPart(statusAction, BLK_STATUS_ACTION_ST_IDX, BLK_STATUS_ACTION_LENGTH);
             }
             if (statusCondition != null)
             {
-                SetBlockPart(statusCondition, BLK_STATUS_CONDITION_ST_IDX, 2);
+                SetBlockPart(statusCondition, BLK_STATUS_CONDITION_ST_IDX, BLK_STATUS_CONDITION_LENGTH);
             }
             if (statusError != null)
             {
-                SetBlockPart(statusError, BLK_STATUS_ERROR_ST_IDX, 2);
+                SetBlockPart(statusError, BLK_STATUS_ERROR_ST_IDX, BLK_STATUS_ERROR_LENGTH);
             }
             if (recordCount != null)
             {
                 // Numbers are zero-padded on the left. For example, "42" becomes "00000042".
                 // Values longer than the field are cut off in SetBlockPart.
                 recordCount = recordCount.PadLeft(BLK_RECORD_COUNT_LENGTH, char.Parse(ZERO_PAD));
-                SetBlockPart(recordCount, BLK_RECORD_COUNT_ST_IDX, 8);
+                SetBlockPart(recordCount, BLK_RECORD_COUNT_ST_IDX, BLK_RECORD_COUNT_LENGTH);
             }
             if (textCount != null)
             {
                 textCount = textCount.PadLeft(BLK_TEXT_COUNT_LENGTH, char.Parse(ZERO_PAD));
-                SetBlockPart(textCount, BLK_TEXT_COUNT_ST_IDX, 5);
+                SetBlockPart(textCount, BLK_TEXT_COUNT_ST_IDX, BLK_TEXT_COUNT_LENGTH);
             }
             if (exceptionResultCd != null)
             {
-                SetBlockPart(exceptionResultCd, BLK_EX_RESULT_CD_ST_IDX, 2);
+                SetBlockPart(exceptionResultCd, BLK_EX_RESULT_CD_ST_IDX, BLK_EX_RESULT_CD_LENGTH);
             }
             if (gettingResultCd != null)
             {
-                SetBlockPart(gettingResultCd, BLK_GR_RESULT_CD_ST_IDX, 8);
+                SetBlockPart(gettingResultCd, BLK_GR_RESULT_CD_ST_IDX, BLK_GR_RESULT_CD_LENGTH);
             }
         }
 
