@@ -11,7 +11,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
     /// </summary>
     internal class MessageDialog : INotifier {
         
-        delegate void ShorMessageDlg(Form form);
+        delegate void ShowMessageDlg(Form form);
         
         /// <summary>
         /// スレッドをキャンセルするまでのsleep時間。
@@ -115,7 +115,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
                 }
             }
             
-            ShorMessageDlg sMsgDlg = delegate(Form form) {
+            ShowMessageDlg sMsgDlg = delegate(Form form) {
                 MessageBox.Show(form, message, title, button, icon);
             };
             this.ShowMessage(sMsgDlg);
@@ -125,7 +125,7 @@ namespace Garvavan.Evvero.EBConnect.Notification {
         /// メッセージを通知します。
         /// </summary>
         /// <param name="showMethod">表示処理。</param>
-        private void ShowMessage(ShorMessageDlg showMethod) {
+        private void ShowMessage(ShowMessageDlg showMethod) {
             
             try {
 

@@ -13,7 +13,7 @@ namespace Garvavan.Evvero.EBConnect.Notification
         /// <summary>
         /// メッセージ表示を指示するデリゲートです。
         /// </summary>
-        private delegate void ShorMessageDlg(Form form);
+        private delegate void ShowMessageDlg(Form form);
 
         /// <summary>
         /// メッセージ表示のキャンセル待機時間です。
@@ -130,7 +130,7 @@ namespace Garvavan.Evvero.EBConnect.Notification
                 }
             }
 
-            ShorMessageDlg showMethod = (form) => MessageBox.Show(form, message, title, button, icon);
+            ShowMessageDlg showMethod = (form) => MessageBox.Show(form, message, title, button, icon);
             ShowMessage(showMethod);
         }
 
@@ -139,7 +139,7 @@ namespace Garvavan.Evvero.EBConnect.Notification
         /// 指定された処理を展開します。
         /// </summary>
         /// <param name="showMethod">表示処理</param>
-        private void ShowMessage(ShorMessageDlg showMethod)
+        private void ShowMessage(ShowMessageDlg showMethod)
         {
             try
             {
