@@ -110,18 +110,8 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Loaders.Zengin
 							}
 						}
 
-						// 改行が見つからなかった場合
-						if (readList.Count == 0)
-						{
-							ms.Position = 0;
-							byteTemp = new byte[ms.Length];
-							ms.Read(byteTemp, 0, byteTemp.Length);
-
-							arrByteItem = CreateRecordItemArray(byteTemp); 
-							readList.Add(arrByteItem);
-						}
-						// 最終行の後に改行が無い場合
-						else if ((startIndex - 1) < ms.Length)
+						// 改行が見つからなかった場合（startIndex - 1 は 0）、または最終行の後に改行が無い場合
+						if (readList.Count == 0 || (startIndex - 1) < ms.Length)
 						{
 							ms.Position = (startIndex - 1);
 							byteTemp = new byte[ms.Length - ms.Position];
