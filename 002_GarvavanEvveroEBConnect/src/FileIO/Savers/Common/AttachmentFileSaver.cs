@@ -57,18 +57,17 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
 
                     try
                     {
+                        // Clear the attributes of an existing file in the data directory, before
+                        // the stream opens it, so that a read-only file can be overwritten
+                        if (File.Exists(fileInfo.FilePath) &&
+                            fileInfo.FilePath.StartsWith(FileEnvironments.DirData)
+                            )
+                        {
+                            File.SetAttributes(fileInfo.FilePath, FileAttributes.Normal);
+                        }
                         // Create a file stream that represents the save destination
                         using (FileStream fsReceiveFile = new FileStream(fileInfo.FilePath, writeMode))
                         {
-                            // Clear the attributes of an existing file in the data directory
-                            if (File.Exists(fileInfo.FilePath) &&
-                                fileInfo.FilePath.StartsWith(FileEnvironments.DirData)
-                                )
-                            {
-                                // This runs after the FileStream is open, so it changes attributes
-                                // on a file the stream already holds.
-                                File.SetAttributes(fileInfo.FilePath, FileAttributes.Normal);
-                            }
                             // Read in 128 KB intervals before writing
                             long readInterval = 128 * 1024;
 
