@@ -21,8 +21,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
         /// <param name="fileInfo">ファイル情報</param>
         protected override byte[] FileDataToByteArray(IFileInfo fileInfo)
         {
-            // The same header and record layout as the service saver, with no FileMode check, so
-            // headers are written even in UpdateFile mode.
+            // The same header and record layout as the service saver.
             byte[] fileBinary = null;
 
             try
@@ -35,11 +34,13 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                 String delimiter = FileIOConstants.F_EDIT_DELIMITER[(int)InputItemFileInfo.Delimiter];
                 String enclosureChar = FileIOConstants.F_EDIT_ENCLOSURE[(int)InputItemFileInfo.DoubleQuotRequired];
 
-                // The header rows are written regardless of file mode, in the order name,
-                // attribute, length.
-                bool isRequiredItemName = Convert.ToBoolean(InputItemFileInfo.ItemNameRequired);
-                bool isRequiredItemAttribute = Convert.ToBoolean(InputItemFileInfo.ItemAttributeRequired);
-                bool isRequiredItemLength = Convert.ToBoolean(InputItemFileInfo.ItemLengthRequired);
+                // The header rows are written in the order name, attribute, length. In UpdateFile
+                // mode they are left out, so the rows appended here join onto an existing file
+                // without repeating its header.
+                bool isHeaderRequired = InputItemFileInfo.FileMode != FileIOConstants.F_OUTPUT_MODE_APPEND;
+                bool isRequiredItemName = isHeaderRequired && Convert.ToBoolean(InputItemFileInfo.ItemNameRequired);
+                bool isRequiredItemAttribute = isHeaderRequired && Convert.ToBoolean(InputItemFileInfo.ItemAttributeRequired);
+                bool isRequiredItemLength = isHeaderRequired && Convert.ToBoolean(InputItemFileInfo.ItemLengthRequired);
 
                 if (isRequiredItemName)
                 {

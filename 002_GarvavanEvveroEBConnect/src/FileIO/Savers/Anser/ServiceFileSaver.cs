@@ -21,8 +21,6 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
         /// <param name="fileInfo">ファイル情報</param>
         protected override byte[] FileDataToByteArray(IFileInfo fileInfo)
         {
-            // Headers are written regardless of FileMode, unlike the savers that check for
-            // UpdateFile.
             byte[] fileBinary = null;
 
             try
@@ -36,9 +34,12 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Anser
                 String delimiter = FileIOConstants.F_EDIT_DELIMITER[(int)serviceFileInfo.Delimiter];
                 String enclosureChar = FileIOConstants.F_EDIT_ENCLOSURE[(int)serviceFileInfo.DoubleQuotRequired];
 
-                bool isRequiredItemName = Convert.ToBoolean(serviceFileInfo.ItemNameRequired);
-                bool isRequiredItemAttribute = Convert.ToBoolean(serviceFileInfo.ItemAttributeRequired);
-                bool isRequiredItemLength = Convert.ToBoolean(serviceFileInfo.ItemLengthRequired);
+                // In UpdateFile mode the header rows are left out, so the rows appended here join
+                // onto an existing file without repeating its header.
+                bool isHeaderRequired = serviceFileInfo.FileMode != FileIOConstants.F_OUTPUT_MODE_APPEND;
+                bool isRequiredItemName = isHeaderRequired && Convert.ToBoolean(serviceFileInfo.ItemNameRequired);
+                bool isRequiredItemAttribute = isHeaderRequired && Convert.ToBoolean(serviceFileInfo.ItemAttributeRequired);
+                bool isRequiredItemLength = isHeaderRequired && Convert.ToBoolean(serviceFileInfo.ItemLengthRequired);
 
                 if (isRequiredItemName)
                 {

@@ -21,8 +21,7 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
         /// <param name="fileInfo">ファイル情報</param>
         protected override byte[] FileDataToByteArray(IFileInfo fileInfo)
         {
-            // Headers are written regardless of FileMode. The four data columns are formatted
-            // against the item length info.
+            // The four data columns are formatted against the item length info.
             byte[] fileBinary = null;
 
             try
@@ -35,9 +34,12 @@ namespace Garvavan.Evvero.EBConnect.FileIO.Savers.Common
                 String delimiter = FileIOConstants.F_EDIT_DELIMITER[(int)InputItemInfo.Delimiter];
                 String enclosureChar = FileIOConstants.F_EDIT_ENCLOSURE[(int)InputItemInfo.DoubleQuotRequired];
 
-                bool isRequiredItemName = Convert.ToBoolean(InputItemInfo.ItemNameRequired);
-                bool isRequiredItemAttribute = Convert.ToBoolean(InputItemInfo.ItemAttributeRequired);
-                bool isRequiredItemLength = Convert.ToBoolean(InputItemInfo.ItemLengthRequired);
+                // In UpdateFile mode the header rows are left out, so the rows appended here join
+                // onto an existing file without repeating its header.
+                bool isHeaderRequired = InputItemInfo.FileMode != FileIOConstants.F_OUTPUT_MODE_APPEND;
+                bool isRequiredItemName = isHeaderRequired && Convert.ToBoolean(InputItemInfo.ItemNameRequired);
+                bool isRequiredItemAttribute = isHeaderRequired && Convert.ToBoolean(InputItemInfo.ItemAttributeRequired);
+                bool isRequiredItemLength = isHeaderRequired && Convert.ToBoolean(InputItemInfo.ItemLengthRequired);
 
                 // The header rows are written in a fixed order: names, attributes, lengths.
                 if (isRequiredItemName)
