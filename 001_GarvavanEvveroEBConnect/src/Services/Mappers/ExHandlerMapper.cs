@@ -16,7 +16,8 @@ namespace Garvavan.Evvero.EBConnect.Services.Mappers
 		/// インスタンスを初期化します。
 		/// </summary>
 		public ExHandlerMapper() {
-			// The key is the full name of the exception type and the value is the full name of the
+			// The key is the full name of the type of the object that the exception is handled for
+			// (ExHandlerFactory looks up the referent's type) and the value is the full name of the
 			// handler type.
 			base.Add(typeof(Garvavan.Evvero.EBConnect.Common.Properties).FullName,typeof(PropertiesExHandler).FullName);
 		}

@@ -137,10 +137,10 @@ namespace Garvavan.Evvero.EBConnect.ClientApi.Validation.Property
                 }
             }
 
-            // ユーザID
+            // 利用者暗証番号
             if (retBool)
             {
-                // ユーザIDの検証対象外のサービスか
+                // 利用者暗証番号の検証対象外のサービスか
                 switch (properties.External.ServiceCd)
                 {
                     case "7100":
